@@ -1,0 +1,52 @@
+using System;
+using Android.Graphics;
+using System.IO;
+using MelvaDex.Core.Services.ScaleImage;
+
+namespace MelvaDex.Droid.Services.ScaleImage
+{
+    public class ScaleImageService : IScaleImageService
+    {
+        /// <summary>
+        /// Returns a Base64 JPEG at quality 100 of a centre-cropped square whose side is
+        /// newResolution truncated to int. For example, 1200×1600 at 300 is scaled to 300×400, the
+        /// offset is (400−300)/2 = 50, and rows 50–349 are kept.
+        /// </summary>
+        public string ScaleImage(byte[] image, double newResolution)
+        {
+            Bitmap bitmap;
+            // Undecodable bytes yield null here, so the Height access below throws.
+            bitmap = BitmapFactory.DecodeByteArray(image, 0, image.Length);
+
+            MemoryStream resultStream = new MemoryStream();
+
+            // Square images take the else branch, with an offset of 0.
+            if (bitmap.Height > bitmap.Width)
+            {
+                var sk = (double)bitmap.Height / bitmap.Width;
+                int resolution = (int)newResolution;
+                int newResolution2 = (int)(resolution * sk);
+                Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, resolution, newResolution2, false);
+                int xOffset = (newResolution2 - resolution) / 2;
+                Bitmap croppedBitmap =
+                    Bitmap.CreateBitmap(scaledBitmap, 0, xOffset, resolution, resolution);
+
+                croppedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, resultStream);
+            }
+            else
+            {
+                var sk = (double)bitmap.Width / bitmap.Height;
+                int resolution = (int)newResolution;
+                int newResolution2 = (int)(sk * resolution);
+                Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, newResolution2, resolution, false);
+                int yOffset = (newResolution2 - resolution) / 2;
+                Bitmap croppedBitmap =
+                    Bitmap.CreateBitmap(scaledBitmap, yOffset, 0, resolution, resolution);
+
+                croppedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, resultStream);
+            }
+
+            return Convert.ToBase64String(resultStream.ToArray());
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using MvvmCross.ViewModels;
+using System.Linq;
+using MelvaDex.Core.Factories.UnitConverter.Unit;
+using MelvaDex.Core.Models.UnitConverter.Unit;
+using MelvaDex.Core.Services.Database;
+
+namespace MelvaDex.Core.Services.UnitConverter.Unit.SpeedService
+{
+    /// <summary>
+    /// Unit list for speed, one view item per stored record, in the order Read returns them.
+    /// </summary>
+    internal class SpeedService : DatabaseService<SpeedModel>, ISpeedService
+    {
+        public MvxObservableCollection<ViewItems.UnitConverter.UnitViewItem> ReadAll()
+        {
+            return new MvxObservableCollection<ViewItems.UnitConverter.UnitViewItem>
+                (Read().Select(SpeedViewItemFactory.Create));
+        }
+    }
+}
