@@ -22,19 +22,19 @@ namespace MelvaDex.Core.Services.File
 
         public IObservable<byte[]> ReadBinaryFile(string id)
         {
-            return Observable.Start(() => System.IO.File.ReadAllBytes(FileUtils.GetNativePath(id)));
+            return Observable.Start(() => global::System.IO.File.ReadAllBytes(FileUtils.GetNativePath(id)));
         }
 
         public CountryResourceDTO ReadCountryFile(string id)
         {
             // Country files are stored under the id prefixed with "country-"; a missing file or
             // malformed JSON throws here.
-            return JsonConvert.DeserializeObject<CountryResourceDTO>(System.IO.File.ReadAllText(FileUtils.GetNativePath("country-" + id)));
+            return JsonConvert.DeserializeObject<CountryResourceDTO>(global::System.IO.File.ReadAllText(FileUtils.GetNativePath("country-" + id)));
         }
         
         public LanguageResourceDTO ReadLanguageFile(string id)
         {
-            return JsonConvert.DeserializeObject<LanguageResourceDTO>(System.IO.File.ReadAllText(FileUtils.GetNativePath("language-" + id)));
+            return JsonConvert.DeserializeObject<LanguageResourceDTO>(global::System.IO.File.ReadAllText(FileUtils.GetNativePath("language-" + id)));
         }
 
         public IObservable<Unit> WriteFile(string id, byte[] content)
@@ -43,12 +43,12 @@ namespace MelvaDex.Core.Services.File
             // was.
             return content == null || content.Length == 0
                 ? Observable.Return(Unit.Default)
-                : Observable.Start(() => System.IO.File.WriteAllBytes(id, content));
+                : Observable.Start(() => global::System.IO.File.WriteAllBytes(FileUtils.GetNativePath(id), content));
         }
 
         public IObservable<Unit> WriteFile(string id, string content)
         {
-            return string.IsNullOrEmpty(content) ? Observable.Return(Unit.Default) : Observable.Start(() => System.IO.File.WriteAllText(id, content));
+            return string.IsNullOrEmpty(content) ? Observable.Return(Unit.Default) : Observable.Start(() => global::System.IO.File.WriteAllText(FileUtils.GetNativePath(id), content));
         }
     }
 }

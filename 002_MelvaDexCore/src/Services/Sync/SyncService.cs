@@ -185,7 +185,7 @@ namespace MelvaDex.Core.Services.Sync
             });
         }
 
-        private IObservable<Unit> CheckAndSaveCountry(System.Collections.Generic.List<Models.Configs.CountryModel> countries)
+        private IObservable<Unit> CheckAndSaveCountry(global::System.Collections.Generic.List<Models.Configs.CountryModel> countries)
         {
             return countries.ToObservable()
                 .SelectMany(newModel => {
@@ -244,7 +244,7 @@ namespace MelvaDex.Core.Services.Sync
             });
         }
 
-        private IObservable<Unit> CheckAndSaveLanguage(System.Collections.Generic.List<Models.Configs.LanguageModel> languages)
+        private IObservable<Unit> CheckAndSaveLanguage(global::System.Collections.Generic.List<Models.Configs.LanguageModel> languages)
         {
             return languages.ToObservable()
                 .SelectMany(newModel => {
@@ -258,7 +258,7 @@ namespace MelvaDex.Core.Services.Sync
                             // announced in the language list; otherwise nothing is written and a
                             // Unit is still emitted.
                             if(newModel.Version == languageResourceDTO.Version) {
-                                var filename = string.Format(Configuration.LanguageResourcePath, newModel.Id);
+                                var filename = string.Format(Configuration.LanguageResourceKey, newModel.Id);
                                 fileService.WriteFile(filename, languageResourceDTO.ToString());
                                 // Only the selected language's strings are loaded into the
                                 // resource store; other languages are kept as files only.
@@ -421,70 +421,70 @@ namespace MelvaDex.Core.Services.Sync
         /// Each Save method clears its store before creating the new records, so the store ends up
         /// holding exactly the given list; an empty list leaves the store empty.
         /// </summary>
-        private Unit SaveIndex(System.Collections.Generic.List<Models.Configs.IndexModel> indices) 
+        private Unit SaveIndex(global::System.Collections.Generic.List<Models.Configs.IndexModel> indices) 
         {
             indexService.Clear();
             indexService.Create(indices);
             return Unit.Default;
         }
 
-        private Unit SaveMedia(System.Collections.Generic.List<Models.Configs.MediaModel> media)
+        private Unit SaveMedia(global::System.Collections.Generic.List<Models.Configs.MediaModel> media)
         {
             mediaService.Clear();
             mediaService.Create(media);
             return Unit.Default;
         }
 
-        private Unit SaveLanguages(System.Collections.Generic.List<Models.Configs.LanguageModel> languages)
+        private Unit SaveLanguages(global::System.Collections.Generic.List<Models.Configs.LanguageModel> languages)
         {
             languageService.Clear();
             languageService.Create(languages);
             return Unit.Default;
         }
 
-        private Unit SaveCountries(System.Collections.Generic.List<Models.Configs.CountryModel> countries)
+        private Unit SaveCountries(global::System.Collections.Generic.List<Models.Configs.CountryModel> countries)
         {
             countryService.Clear();
             countryService.Create(countries);
             return Unit.Default;
         }
 
-        private Unit SaveResources(System.Collections.Generic.List<Models.Configs.ResourceModel> resources)
+        private Unit SaveResources(global::System.Collections.Generic.List<Models.Configs.ResourceModel> resources)
         {
             resourceService.Clear();
             resourceService.Create(resources);
             return Unit.Default;
         }
 
-        private Unit SaveConfigurators(System.Collections.Generic.List<Models.Configs.ConfiguratorModel> configurators)
+        private Unit SaveConfigurators(global::System.Collections.Generic.List<Models.Configs.ConfiguratorModel> configurators)
         {
             configuratorService.Clear();
             configuratorService.Create(configurators);
             return Unit.Default;
         }
 
-        private Unit SaveTools(System.Collections.Generic.List<Models.Configs.ToolModel> tools)
+        private Unit SaveTools(global::System.Collections.Generic.List<Models.Configs.ToolModel> tools)
         {
             toolService.Clear();
             toolService.Create(tools);
             return Unit.Default;
         }
 
-        private Unit SaveHome(System.Collections.Generic.List<Models.Configs.HomeModel> homes)
+        private Unit SaveHome(global::System.Collections.Generic.List<Models.Configs.HomeModel> homes)
         {
             homeService.Clear();
             homeService.Create(homes);
             return Unit.Default;
         }
 
-        private Unit SaveWebsites(System.Collections.Generic.List<Models.Configs.WebsiteModel> websites)
+        private Unit SaveWebsites(global::System.Collections.Generic.List<Models.Configs.WebsiteModel> websites)
         {
             websiteService.Clear();
             websiteService.Create(websites);
             return Unit.Default;
         }
 
-        private Unit SaveLegend(System.Collections.Generic.List<Models.Configs.LegendModel> legend)
+        private Unit SaveLegend(global::System.Collections.Generic.List<Models.Configs.LegendModel> legend)
         {
             legendService.Clear();
             legendService.Create(legend);
@@ -548,7 +548,7 @@ namespace MelvaDex.Core.Services.Sync
             return Unit.Default;
         }
 
-        private Unit SaveControlElements(System.Collections.Generic.List<Models.Configs.ControlElementModel> controlElements)
+        private Unit SaveControlElements(global::System.Collections.Generic.List<Models.Configs.ControlElementModel> controlElements)
         {
             controlElementService.Clear();
             controlElementService.Create(controlElements);

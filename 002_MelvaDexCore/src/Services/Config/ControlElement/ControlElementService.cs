@@ -1,5 +1,4 @@
 using MelvaDex.Core.Models.Configs;
-using MelvaDex.Core.Models.Tools.UnitConversion;
 using MelvaDex.Core.Services.Database;
 
 namespace MelvaDex.Core.Services.Config.ControlElement

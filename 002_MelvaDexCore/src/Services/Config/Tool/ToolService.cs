@@ -60,7 +60,7 @@ namespace MelvaDex.Core.Services.Config.Tool
         /// Hides the base Create so each tool stores its position in the file as Index; this method
         /// runs only when called through the ToolService type.
         /// </summary>
-        public void Create(System.Collections.Generic.IEnumerable<ToolModel> models)
+        public void Create(global::System.Collections.Generic.IEnumerable<ToolModel> models)
         {
             var realm = GetInstance();
             realm.Write(() =>

@@ -361,7 +361,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
             if (Input.Count > 2)
             {
                 Node lastNode = Input.Last();
-                Node secondLastNode = Input[Input.Count - 1];
+                Node secondLastNode = Input[Input.Count - 2];
                 if (lastNode is ISign && secondLastNode is ISign)
                 {
                     if (lastNode != sign)
@@ -419,7 +419,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
                 {
                     if (number.Value.EndsWith(",", System.StringComparison.Ordinal))
                     {
-                        number.RemoveLast();
+                        Input[Input.Count - 1] = number.RemoveLast();
                     }
                     Input.Add(percent);
                     Calculate();
@@ -471,7 +471,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Add;
         private string value = Symbols.Add;
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -479,7 +479,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Sub;
         private string value = Symbols.Sub;
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -487,7 +487,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Mul;
         private string value = "*";
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -495,7 +495,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Div;
         private string value = Symbols.Div;
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -503,7 +503,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Percent;
         private string value = "/100";
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -521,7 +521,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
 
         private string symbol = ".";
         private string value = ",";
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -529,7 +529,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Equal;
         private string value = "=";
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -537,7 +537,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Clear;
         private string value = "C";
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 
@@ -545,7 +545,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     {
         private string symbol = Symbols.Back;
         private string value = "⌫";
-        public override string Symbol { get => symbol; set => this.value = value; }
+        public override string Symbol { get => symbol; set => this.symbol = value; }
         public override string Value { get => value; set => this.value = value; }
     }
 }

@@ -16,8 +16,8 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
     /// </summary>
     public class CalculatorViewModel : DorrerioBaseViewModel
     {
-        private global::Calculator calculator;
-        public global::Calculator Calculator
+        private Calculator calculator;
+        public Calculator Calculator
         {
             get => calculator;
             set
@@ -56,7 +56,7 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
             base.Setup();
             // Calculate applies keys to this instance, so it is built before LoadUI puts the keys
             // on screen.
-            Calculator = new global::Calculator(preferencesService, resourceService);
+            Calculator = new Calculator(preferencesService, resourceService);
             LoadUI();
         }
 

@@ -1,0 +1,24 @@
+namespace MelvaDex.Core.Models.UnitConverter.Unit
+{
+    using Newtonsoft.Json;
+
+    using Realms;
+
+    [Preserve(AllMembers = true)]
+    public class AngleModel : RealmObject
+    {
+        public AngleModel()
+        {
+        }
+
+        [PrimaryKey]
+        [JsonProperty("resource_id")]
+        public string ResourceId { get; set; }
+
+        [JsonProperty("value")]
+        public double Value { get; set; }
+
+        [JsonProperty("is_base")]
+        public bool IsBase { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using MvvmCross.ViewModels;
+
+namespace MelvaDex.Core.PresentationHint
+{
+    public class NavigateToHomeHint : MvxPresentationHint
+    {
+    }
+}

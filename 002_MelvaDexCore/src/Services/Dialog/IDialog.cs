@@ -1,0 +1,9 @@
+namespace MelvaDex.Core.Services.Dialog
+{
+    public interface IDialog
+    {
+        void Show();
+
+        void Dismiss();
+    }
+}

@@ -1,0 +1,12 @@
+using MvvmCross.ViewModels;
+using MelvaDex.Core.Models.UnitConverter.Unit;
+using MelvaDex.Core.Services.Database;
+using MelvaDex.Core.ViewItems.UnitConverter;
+
+namespace MelvaDex.Core.Services.UnitConverter.Unit.WaterHardnessService
+{
+    public interface IWaterHardnessService : IDatabaseService<WaterHardnessModel>
+    {
+        MvxObservableCollection<UnitViewItem> ReadAll();
+    }
+}

@@ -1,0 +1,13 @@
+using System;
+
+namespace MelvaDex.Core.ViewItems
+{
+    public class ConfiguratorViewItem
+    {
+        public string Title { get; set; }
+
+        public string IconId { get; set; }
+
+        public Action NavigationAction { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace MelvaDex.Core.ViewItems.UnitConverter.Category
+{
+    public class CategoryAngleViewItem : CategoryViewItem
+    {
+    }
+}

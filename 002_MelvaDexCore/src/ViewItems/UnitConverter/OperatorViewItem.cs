@@ -1,0 +1,7 @@
+namespace MelvaDex.Core.ViewItems.UnitConverter
+{
+    public class OperatorViewItem
+    {
+        public string Title { get; set; }
+    }
+}

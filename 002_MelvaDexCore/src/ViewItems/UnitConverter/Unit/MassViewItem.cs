@@ -1,0 +1,6 @@
+namespace MelvaDex.Core.ViewItems.UnitConverter.Unit
+{
+    public class MassViewItem : UnitViewItem
+    {
+    }
+}
