@@ -7,6 +7,7 @@ using System.Threading.Tasks;
 using MelvaDex.Core;
 using MelvaDex.Core.Custom;
 using MelvaDex.Core.Services.Dialog;
+using MelvaDex.Core.Services.ScaleImage;
 using MelvaDex.Core.Services.System;
 using MvvmCross.Core;
 using MvvmCross.IoC;
@@ -21,7 +22,7 @@ namespace MelvaDex.Tests.Core
     /// The Core started as the Android Setup starts it, with the three platform services and the
     /// presenter as test doubles, on a fresh data folder.
     /// </summary>
-    public sealed class CoreApp : IMvxViewPresenter, IDialogService, ISystemService
+    public sealed class CoreApp : IMvxViewPresenter, IDialogService, ISystemService, IScaleImageService
     {
         public readonly BlockingCollection<IMvxViewModel> Shown = new BlockingCollection<IMvxViewModel>();
         public readonly ConcurrentQueue<DialogBuilder> Dialogs = new ConcurrentQueue<DialogBuilder>();
@@ -29,6 +30,12 @@ namespace MelvaDex.Tests.Core
         public string Country { get; set; } = "GB";
         public string Language { get; set; } = "en";
         public IMvxIoCProvider IoC { get; private set; }
+
+        /// <summary>
+        /// The sync starts a blocking download per media file at once; a phone's pool has the
+        /// threads for them at hand, a test host's grows slowly.
+        /// </summary>
+        static CoreApp() => ThreadPool.SetMinThreads(64, 64);
 
         public CoreApp(string dataDirectory = null, string baseUrl = "http://localhost:1")
         {
@@ -48,6 +55,7 @@ namespace MelvaDex.Tests.Core
             {
                 ioc.RegisterSingleton<IDialogService>(this);
                 ioc.RegisterSingleton<ISystemService>(this);
+                ioc.RegisterSingleton<IScaleImageService>(this);
                 ioc.RegisterSingleton<IMvxViewPresenter>(this);
             });
         }
@@ -103,5 +111,6 @@ namespace MelvaDex.Tests.Core
         public void ShowProgressDialog(DialogBuilder builder) { }
         public string SystemLanguage() => Language;
         public string SystemCountry() => Country;
+        public string ScaleImage(byte[] image, double newResolution) => Convert.ToBase64String(image);
     }
 }

@@ -137,15 +137,16 @@ namespace MelvaDex.Core.Services.Rest
          {
              var url = $"{Configuration.BaseUrl}/{Configuration.Feedback}";
              var client = new RestClient(url);
-             var request = new RestRequest();
+             // A POST, since RestSharp sends no body with a GET; with a body the ids go in the query.
+             var request = new RestRequest(Method.POST);
              request.AddHeader(Configuration.APIKey, Configuration.APIValue);
-             request.AddParameter(Configuration.RequestIdKey, requestId);
-             request.AddParameter(Configuration.ResultIdKey, resultId);
-             request.AddParameter(Configuration.StatusKey, status);
+             request.AddQueryParameter(Configuration.RequestIdKey, requestId);
+             request.AddQueryParameter(Configuration.ResultIdKey, resultId);
+             request.AddQueryParameter(Configuration.StatusKey, status.ToString());
              // Builds a JSON array of strings by hand, e.g. ["A1","B2"]; quotes inside model
              // numbers are not escaped.
              var body = "[\"" + string.Join("\",\"", modelNumbers) + "\"]";
-             request.AddBody(body);
+             request.AddJsonBody(body);
              // Runs synchronously on the calling thread before the observable is returned, and its
              // result is discarded.
              client.Execute(request);
@@ -195,9 +196,9 @@ namespace MelvaDex.Core.Services.Rest
                  var restResponse = client.Execute(request);
                  if (restResponse.StatusCode == HttpStatusCode.Moved)
                  {
-                     // The header name is matched case-sensitively as lowercase "location"; any
-                     // other status or missing header gives null.
-                     return restResponse.Headers.ToList().Find(item => item.Name.Equals("location"))?.Value?.ToString();
+                     // Header names are case-insensitive; any other status or a missing header
+                     // gives null.
+                     return restResponse.Headers.ToList().Find(item => item.Name.Equals("location", StringComparison.OrdinalIgnoreCase))?.Value?.ToString();
 
                  }
              
