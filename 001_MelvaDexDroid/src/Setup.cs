@@ -114,16 +114,16 @@ namespace MelvaDex.Droid {
             switch (hint) {
                 // FinishAffinity closes the current activity and those below it in the task that
                 // share its affinity.
-                case PresentationHint.IntroFinishedHint _:
+                case Core.PresentationHint.IntroFinishedHint _:
                     ((Activity)CurrentActivity).FinishAffinity();
                     break;
-                case PresentationHint.NavigateToHomeHint _:
+                case Core.PresentationHint.NavigateToHomeHint _:
                     NavigateAndClearTo(typeof(MainActivity));
                     break;
-                case PresentationHint.NavigateToScanHint _:
+                case Core.PresentationHint.NavigateToScanHint _:
                     NavigateAndClearTo(typeof(ScanActivity));
                     break;
-                case PresentationHint.ToggleScanHint _:
+                case Core.PresentationHint.ToggleScanHint _:
                     // This is an exact type match: ScanActivity goes to QRScanActivity, and any
                     // other activity, a ScanActivity subclass included, goes to ScanActivity.
                     if (CurrentActivity.GetType().Equals(typeof(ScanActivity))) {
@@ -140,7 +140,7 @@ namespace MelvaDex.Droid {
         private void NavigateAndClearTo(Type type) {
             Intent i = new Intent(CurrentActivity, type);
             // SetFlags replaces the intent's flags rather than adding to them.
-            i.SetFlags(ActivityFlags.ClearTop | ActivityFlags.ClearTask);
+            i.SetFlags(ActivityFlags.ClearTop | ActivityFlags.ClearTask | ActivityFlags.NewTask);
             CurrentActivity.StartActivity(i);
             // The starting activity finishes itself so it isn't left behind the new one.
             CurrentActivity.Finish();

@@ -202,4 +202,9 @@ namespace MvvmCross.IoC
             }
         }
     }
+
+    /// <summary>Named only by the app's linker-include list; it injects nothing.</summary>
+    public class MvxPropertyInjector
+    {
+    }
 }

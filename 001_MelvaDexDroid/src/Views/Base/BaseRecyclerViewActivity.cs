@@ -2,7 +2,6 @@ using AndroidX.AppCompat.Widget;
 using AndroidX.RecyclerView.Widget;
 using MelvaDex.Core.ViewModels.Base;
 using MelvaDex.Droid.Custom.Base;
-using MelvaDex.Droid.Data;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.Platforms.Android;
 using MvvmCross.Platforms.Android.Binding;

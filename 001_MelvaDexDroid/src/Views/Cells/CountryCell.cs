@@ -5,7 +5,6 @@ using MvvmCross.Binding.BindingContext;
 
 using MelvaDex.Core.Converters;
 using MelvaDex.Core.ViewItems;
-using MelvaDex.Droid.Resources;
 
 namespace MelvaDex.Droid.Views.Cells
 {

@@ -7,7 +7,6 @@ using MelvaDex.Droid.Custom.Base;
 using MvvmCross.Binding.BindingContext;
 using MvvmCross.DroidX.RecyclerView;
 using MelvaDex.Core.Converters;
-using MelvaDex.Droid.Helpers;
 
 namespace MelvaDex.Droid.Views.Cells
 {

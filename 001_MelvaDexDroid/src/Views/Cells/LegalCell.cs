@@ -4,7 +4,6 @@ using MvvmCross.Binding.BindingContext;
 
 using MelvaDex.Core.ViewItems;
 using MelvaDex.Droid.Custom.Base;
-using MelvaDex.Droid.Resources;
 
 namespace MelvaDex.Droid.Views.Cells
 {

@@ -7,7 +7,6 @@ using MelvaDex.Core.ViewItems;
 using MelvaDex.Droid.Converter;
 using MelvaDex.Droid.Custom;
 using MelvaDex.Droid.Custom.Base;
-using MelvaDex.Droid.Resources;
 
 namespace MelvaDex.Droid.Views.Cells
 {

@@ -10,10 +10,10 @@ using MelvaDex.Droid.Views.Cells;
 namespace MelvaDex.Droid.Views.Menu
 {
     /// <summary>
-    /// Shown inside the side menu container of the main view and not added to the back stack, so
+    /// Shown in the page container of the main view and not added to the back stack, so
     /// back does not return to it.
     /// </summary>
-    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.navigation_side_menu, AddToBackStack = false)]
+    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.nav_host_fragment, AddToBackStack = false)]
     public class LegalFragment : BaseRecyclerViewFragment<LegalViewModel>
     {
         public override int TemplateId => Resource.Layout.legal_item;

@@ -42,14 +42,14 @@ namespace MelvaDex.Droid.Views.Scan
 
             matchLayout = FindViewById<FrameLayout>(Resource.Id.lottie_layout_match);
             matchThumbView = FindViewById<LottieAnimationView>(Resource.Id.lottie_match);
-            matchThumbView.SetAnimation(Resource.Drawable.green_check);
+            matchThumbView.SetAnimation(Resource.Raw.green_check);
             matchThumbView.AddAnimatorListener(this);
 
             noMatchLayout = FindViewById<FrameLayout>(Resource.Id.lottie_layout_no_match);
             noMatchThumbView = FindViewById<LottieAnimationView>(Resource.Id.lottie_no_match);
             // Both views play the same check animation. The no-match one is turned upside down and
             // tinted red below, so a single asset serves both outcomes.
-            noMatchThumbView.SetAnimation(Resource.Drawable.green_check);
+            noMatchThumbView.SetAnimation(Resource.Raw.green_check);
             noMatchThumbView.AddAnimatorListener(this);
             noMatchThumbView.Rotation = 180;
 

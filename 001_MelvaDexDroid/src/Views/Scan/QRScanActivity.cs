@@ -50,15 +50,15 @@ namespace MelvaDex.Droid.Views.Scan
             CreateQRScanner();
         }
 
-        protected override void OnStart()
+        protected override void OnResume()
         {
-            base.OnStart();
+            base.OnResume();
 
             if (scanner == null)
             {
                 CreateQRScanner();
             }
-            // Scanning restarts on every start because OnPause stops it; the scanner is rebuilt
+            // Scanning restarts on every resume because OnPause stops it; the scanner is rebuilt
             // here only if it is missing.
             scanner.StartScanning(ViewModel.OnResult, ViewModel.ScanningOptions);
         }

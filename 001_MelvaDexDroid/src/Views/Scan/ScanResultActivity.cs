@@ -50,7 +50,7 @@ namespace MelvaDex.Droid.Views.Scan
             base.OnCreate(bundle);
 
             var resultRecyclerView = FindViewById<MvxRecyclerView>(Resource.Id.scan_result_recyclerview);
-            resultRecyclerView.Adapter = new BaseRecyclerViewAdapter(new ScanResultCell(), BindingContext);
+            resultRecyclerView.Adapter = new BaseRecyclerViewAdapter(new Cells.ScanResultCell(), BindingContext);
             resultRecyclerView.ItemTemplateId = Resource.Layout.cell_scan_result;
 
             // The list scrolls as part of the outer NestedScrollView rather than on its own.

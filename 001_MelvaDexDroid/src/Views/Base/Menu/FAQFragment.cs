@@ -12,9 +12,9 @@ using MvvmCross.Platforms.Android.Presenters.Attributes;
 namespace MelvaDex.Droid.Views.Base.Menu
 {
 	/// <summary>
-	/// Shown inside the main view pager and not added to the back stack.
+	/// Shown in the main page container and not added to the back stack.
 	/// </summary>
-	[MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.main_view_pager, AddToBackStack = false)]
+	[MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.nav_host_fragment, AddToBackStack = false)]
 	public class FAQFragment : BaseFragment<FAQViewModel>
 	{
 		protected override int LayoutId => Resource.Layout.fragment_faq;
@@ -28,7 +28,7 @@ namespace MelvaDex.Droid.Views.Base.Menu
 			var view = base.OnCreateView(inflater, container, savedInstanceState);
 
 			ProgressBar = view.FindViewById<ProgressBar>(Resource.Id.pb_progress);
-			ProgressBar.IndeterminateDrawable.SetTint(Resource.Color.black);
+			ProgressBar.IndeterminateDrawable.SetTint(AndroidX.Core.Content.ContextCompat.GetColor(Context, Resource.Color.black));
 
 			WebView = view.FindViewById<WebView>(Resource.Id.webview_faq);
 			// The client is set before LoadUrl so the first load already goes through it, with the

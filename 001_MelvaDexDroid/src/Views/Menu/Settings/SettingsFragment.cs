@@ -15,7 +15,7 @@ namespace MelvaDex.Droid.Views.Menu.Settings
     /// Shown inside MainViewModel's content frame and kept off the back stack, so Back does not
     /// return to this page.
     /// </summary>
-    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.content_frame, false, AddToBackStack = false)]
+    [MvxFragmentPresentation(typeof(MainViewModel), Resource.Id.nav_host_fragment, false, AddToBackStack = false)]
     public class SettingsFragment : BaseFragment<SettingsViewModel>
     {
         protected override int LayoutId => Resource.Layout.fragment_settings;

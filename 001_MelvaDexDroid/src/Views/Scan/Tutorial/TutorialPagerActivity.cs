@@ -15,7 +15,6 @@ using MvvmCross.ViewModels;
 using Com.Airbnb.Lottie;
 using MelvaDex.Core.Resources;
 using MelvaDex.Core.ViewModels.Scan.Tutorial;
-using MelvaDex.Core.ViewModels.Settings;
 using MelvaDex.Droid.Custom;
 using MelvaDex.Droid.Views.Base;
 using Xamarin.Essentials;

@@ -109,7 +109,7 @@ namespace MelvaDex.Droid.Views.Tools.SpiritLevel
             // example, a height of 1000 and a bubble of 200 give 500 - 100 = 400. With a
             // DegreeLimit of 20 that is 20 px per degree, so a tilt at the limit puts the bubble
             // at the edge. The halves use integer division, so odd sizes lose half a pixel.
-            factor = (spiritLevelLayout.Height / 2 - spiritLevel.Height / 2) / ViewModel.DegreeLimit;
+            factor = (spiritLevelLayout.Height / 2 - spiritLevel.Height / 2) / (float)ViewModel.DegreeLimit;
 
             // View updates are posted to the UI thread whichever thread raised the interaction
             // request.

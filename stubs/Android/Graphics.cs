@@ -1,0 +1,426 @@
+// Stand-in for Android.Graphics, .Graphics.Drawables and Android.Animation (not served here): colours, inert drawables and animators, bitmaps as plain data.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using Android.Content.Res;
+
+namespace Android.Graphics
+{
+    public struct Color : IEquatable<Color>
+    {
+        private readonly int argb;
+
+        public Color(int argb)
+        {
+            this.argb = argb;
+        }
+
+        public Color(int r, int g, int b) : this(r, g, b, 255)
+        {
+        }
+
+        public Color(int r, int g, int b, int a)
+        {
+            argb = (a & 0xFF) << 24 | (r & 0xFF) << 16 | (g & 0xFF) << 8 | (b & 0xFF);
+        }
+
+        public static Color Black => new Color(unchecked((int)0xFF000000));
+        public static Color White => new Color(unchecked((int)0xFFFFFFFF));
+        public static Color Transparent => new Color(0);
+        public static Color Green => new Color(unchecked((int)0xFF00FF00));
+
+        public byte A => (byte)(argb >> 24);
+        public byte R => (byte)(argb >> 16);
+        public byte G => (byte)(argb >> 8);
+        public byte B => (byte)argb;
+
+        public int ToArgb() => argb;
+
+        /// <summary>#RRGGBB or #AARRGGBB.</summary>
+        public static Color ParseColor(string colorString)
+        {
+            if (colorString != null && colorString.StartsWith("#") && (colorString.Length == 7 || colorString.Length == 9)
+                && uint.TryParse(colorString.Substring(1), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out var value))
+                return new Color(unchecked((int)(colorString.Length == 7 ? 0xFF000000 | value : value)));
+            throw new ArgumentException("Unknown color: " + colorString);
+        }
+
+        public static Color Argb(int alpha, int red, int green, int blue) => new Color(red, green, blue, alpha);
+
+        public static Color FromArgb(int argb) => new Color(argb);
+
+        public static implicit operator int(Color color) => color.argb;
+
+        public bool Equals(Color other) => argb == other.argb;
+
+        public override bool Equals(object obj) => obj is Color other && Equals(other);
+
+        public override int GetHashCode() => argb;
+
+        public static bool operator ==(Color a, Color b) => a.argb == b.argb;
+
+        public static bool operator !=(Color a, Color b) => a.argb != b.argb;
+
+        public override string ToString() => "#" + argb.ToString("X8");
+    }
+
+    public class Typeface : Java.Lang.Object
+    {
+        public static Typeface Default { get; } = new Typeface();
+        public static Typeface DefaultBold { get; } = new Typeface();
+    }
+
+    [Flags]
+    public enum PaintFlags
+    {
+        AntiAlias = 1,
+        DevKernText = 256,
+    }
+
+    public class PorterDuff : Java.Lang.Object
+    {
+        public enum Mode
+        {
+            Clear,
+            Src,
+            SrcOver,
+            SrcIn,
+            SrcAtop,
+            Multiply,
+        }
+    }
+
+    public enum Format
+    {
+        Translucent = -3,
+        Transparent = -2,
+        Opaque = -1,
+        Unknown = 0,
+        Rgba8888 = 1,
+    }
+
+    public enum ImageFormatType
+    {
+        Yuv420888 = 35,
+        Jpeg = 256,
+    }
+
+    public class ColorFilter : Java.Lang.Object
+    {
+    }
+
+    public class PorterDuffColorFilter : ColorFilter
+    {
+        public PorterDuffColorFilter(Color color, PorterDuff.Mode mode)
+        {
+            Color = color;
+            Mode = mode;
+        }
+
+        public Color Color { get; }
+
+        public PorterDuff.Mode Mode { get; }
+    }
+
+    public class Paint : Java.Lang.Object
+    {
+        public Color Color { get; set; }
+
+        public float TextSize { get; set; }
+
+        /// <summary>An estimate (there is no font): half the text size per character.</summary>
+        public float MeasureText(string text) => (text ?? "").Length * TextSize * 0.5f;
+    }
+
+    /// <summary>Drawing does nothing: there is no screen.</summary>
+    public class Canvas : Java.Lang.Object
+    {
+        public void DrawColor(Color color)
+        {
+        }
+
+        public void DrawRect(float left, float top, float right, float bottom, Paint paint)
+        {
+        }
+    }
+
+    public class SurfaceTexture : Java.Lang.Object
+    {
+        public void SetDefaultBufferSize(int width, int height)
+        {
+        }
+    }
+
+    /// <summary>
+    /// An image as plain data: size and ARGB pixels. For now nothing is decoded or encoded:
+    /// <see cref="BitmapFactory"/> reads only the size from a JPEG or PNG header (Pixels stays null),
+    /// and <see cref="Compress"/> writes nothing. A real codec can later fill Pixels and write JPEG here.
+    /// </summary>
+    public sealed class Bitmap : Java.Lang.Object
+    {
+        internal Bitmap(int width, int height, int[] pixels)
+        {
+            Width = width;
+            Height = height;
+            Pixels = pixels;
+        }
+
+        public int Width { get; }
+
+        public int Height { get; }
+
+        /// <summary>Row-major ARGB pixels, or null while the image is not decoded.</summary>
+        public int[] Pixels { get; }
+
+        public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
+        {
+            if (dstWidth <= 0 || dstHeight <= 0)
+                throw new ArgumentException("width and height must be > 0");
+            int[] pixels = null;
+            if (src.Pixels != null)
+            {
+                pixels = new int[dstWidth * dstHeight];
+                for (int y = 0; y < dstHeight; y++)
+                    for (int x = 0; x < dstWidth; x++)
+                        pixels[y * dstWidth + x] = src.Pixels[(int)((long)y * src.Height / dstHeight) * src.Width + (int)((long)x * src.Width / dstWidth)];
+            }
+            return new Bitmap(dstWidth, dstHeight, pixels);
+        }
+
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height)
+        {
+            if (x < 0 || y < 0 || width <= 0 || height <= 0 || x + width > source.Width || y + height > source.Height)
+                throw new ArgumentException("the area must lie within the bitmap and not be empty");
+            int[] pixels = null;
+            if (source.Pixels != null)
+            {
+                pixels = new int[width * height];
+                for (int row = 0; row < height; row++)
+                    Array.Copy(source.Pixels, (y + row) * source.Width + x, pixels, row * width, width);
+            }
+            return new Bitmap(width, height, pixels);
+        }
+
+        /// <summary>Inert for now: no encoder, so nothing is written and false is returned.</summary>
+        public bool Compress(CompressFormat format, int quality, Stream stream) => false;
+
+        public enum CompressFormat
+        {
+            Jpeg,
+            Png,
+            Webp,
+        }
+    }
+
+    public static class BitmapFactory
+    {
+        /// <summary>Reads the size of a JPEG or PNG (pixels are not decoded yet); null if it is neither.</summary>
+        public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
+        {
+            var size = ImageSize(data, offset, length);
+            return size == null ? null : new Bitmap(size.Value.width, size.Value.height, null);
+        }
+
+        private static (int width, int height)? ImageSize(byte[] d, int offset, int length)
+        {
+            int end = offset + length;
+            if (length >= 24 && d[offset] == 0x89 && d[offset + 1] == 'P' && d[offset + 2] == 'N' && d[offset + 3] == 'G')
+                return (BigEndian(d, offset + 16, 4), BigEndian(d, offset + 20, 4));
+            if (length < 4 || d[offset] != 0xFF || d[offset + 1] != 0xD8)
+                return null;
+            int i = offset + 2;
+            while (i + 9 < end && d[i] == 0xFF)
+            {
+                byte marker = d[i + 1];
+                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
+                    return (BigEndian(d, i + 7, 2), BigEndian(d, i + 5, 2));
+                i += 2 + BigEndian(d, i + 2, 2);
+            }
+            return null;
+        }
+
+        private static int BigEndian(byte[] d, int at, int count)
+        {
+            int value = 0;
+            for (int k = 0; k < count; k++)
+                value = value << 8 | d[at + k];
+            return value;
+        }
+    }
+}
+
+namespace Android.Graphics.Drawables
+{
+    public abstract class Drawable : Java.Lang.Object
+    {
+        public abstract int Opacity { get; }
+
+        public abstract void Draw(Canvas canvas);
+
+        public abstract void SetAlpha(int alpha);
+
+        public abstract void SetColorFilter(ColorFilter colorFilter);
+
+        public void SetColorFilter(Color color, PorterDuff.Mode mode) => SetColorFilter(new PorterDuffColorFilter(color, mode));
+
+        public virtual void SetTint(int tintColor)
+        {
+        }
+
+        public virtual void SetTintList(ColorStateList tint)
+        {
+        }
+
+        public virtual Drawable Mutate() => this;
+
+        public void SetBounds(int left, int top, int right, int bottom)
+        {
+        }
+
+        public virtual int IntrinsicWidth => -1;
+
+        public virtual int IntrinsicHeight => -1;
+    }
+
+    /// <summary>Stand-in for the drawable of an app resource (not loaded or drawn): it knows its resource id.</summary>
+    public class ResourceDrawable : Drawable
+    {
+        public ResourceDrawable(int resourceId)
+        {
+            ResourceId = resourceId;
+        }
+
+        public int ResourceId { get; }
+
+        public override int Opacity => (int)Format.Translucent;
+
+        public override void Draw(Canvas canvas)
+        {
+        }
+
+        public override void SetAlpha(int alpha)
+        {
+        }
+
+        public override void SetColorFilter(ColorFilter colorFilter)
+        {
+        }
+
+        public override string ToString() => ResourceTable.NameOf(ResourceId) ?? ResourceId.ToString();
+    }
+
+    public class ColorDrawable : Drawable
+    {
+        public ColorDrawable(Color color)
+        {
+            Color = color;
+        }
+
+        public Color Color { get; set; }
+
+        public override int Opacity => Color.A == 255 ? (int)Format.Opaque : (int)Format.Translucent;
+
+        public override void Draw(Canvas canvas)
+        {
+        }
+
+        public override void SetAlpha(int alpha)
+        {
+        }
+
+        public override void SetColorFilter(ColorFilter colorFilter)
+        {
+        }
+    }
+
+    public class BitmapDrawable : Drawable
+    {
+        public BitmapDrawable(Resources res, Bitmap bitmap)
+        {
+            Bitmap = bitmap;
+        }
+
+        public Bitmap Bitmap { get; }
+
+        public override int Opacity => (int)Format.Translucent;
+
+        public override void Draw(Canvas canvas)
+        {
+        }
+
+        public override void SetAlpha(int alpha)
+        {
+        }
+
+        public override void SetColorFilter(ColorFilter colorFilter)
+        {
+        }
+
+        public override string ToString() => $"bitmap {Bitmap.Width}x{Bitmap.Height}";
+    }
+}
+
+namespace Android.Animation
+{
+    /// <summary>Animations are inert: Start does not run them or call the listeners.</summary>
+    public abstract class Animator : Java.Lang.Object
+    {
+        private readonly List<IAnimatorListener> listeners = new List<IAnimatorListener>();
+
+        public void AddListener(IAnimatorListener listener) => listeners.Add(listener);
+
+        public virtual void Start()
+        {
+        }
+
+        public interface IAnimatorListener
+        {
+            void OnAnimationStart(Animator animation);
+            void OnAnimationEnd(Animator animation);
+            void OnAnimationCancel(Animator animation);
+            void OnAnimationRepeat(Animator animation);
+        }
+    }
+
+    public class ValueAnimator : Animator
+    {
+        public static ValueAnimator OfInt(params int[] values) => new ValueAnimator { AnimatedValue = values[0] };
+
+        public long Duration { get; private set; }
+
+        /// <summary>The current value: the first value, as nothing runs.</summary>
+        public Java.Lang.Object AnimatedValue { get; protected set; }
+
+#pragma warning disable CS0067 // declared for the app; never raised here
+        public event EventHandler<AnimatorUpdateEventArgs> Update;
+#pragma warning restore CS0067
+
+        public ValueAnimator SetDuration(long duration)
+        {
+            Duration = duration;
+            return this;
+        }
+
+        public class AnimatorUpdateEventArgs : EventArgs
+        {
+            public AnimatorUpdateEventArgs(ValueAnimator animation)
+            {
+                Animation = animation;
+            }
+
+            public ValueAnimator Animation { get; }
+        }
+    }
+
+    public sealed class ObjectAnimator : ValueAnimator
+    {
+        public static ObjectAnimator OfFloat(Java.Lang.Object target, string propertyName, params float[] values) => new ObjectAnimator();
+
+        public new ObjectAnimator SetDuration(long duration)
+        {
+            base.SetDuration(duration);
+            return this;
+        }
+    }
+}
