@@ -137,6 +137,23 @@ namespace MelvaDex.Droid {
             return base.ChangePresentation(hint);
         }
 
+        /// <summary>
+        /// Reads the presentation keys the view models send: a scan navigation is already shown by
+        /// NavigateToScanHint, and a replacement closes the screen that asked for it.
+        /// </summary>
+        public override async System.Threading.Tasks.Task<bool> Show(MvxViewModelRequest request) {
+            var values = request.PresentationValues;
+            if (values?.ContainsKey(Configuration.PresentationKeyScanNavigation) == true) {
+                return true;
+            }
+            var replaced = CurrentActivity;
+            var shown = await base.Show(request);
+            if (values?.ContainsKey(Configuration.PresentationKeyReplace) == true) {
+                replaced.Finish();
+            }
+            return shown;
+        }
+
         private void NavigateAndClearTo(Type type) {
             Intent i = new Intent(CurrentActivity, type);
             // SetFlags replaces the intent's flags rather than adding to them.

@@ -147,6 +147,23 @@ namespace Android.App
         /// <summary>The toolbar's navigation (up / close) button of the current activity.</summary>
         public static void NavigateUp() => Input(() => (Current as AndroidX.AppCompat.App.AppCompatActivity)?.SupportToolbar?.PerformNavigationClick());
 
+        /// <summary>The user leaves the app (Home), does something elsewhere on the phone (e.g. changes its language
+        /// in the phone's settings) and comes back: the top activity is paused and stopped, then started and resumed.</summary>
+        public static void LeaveAndReturn(Action whileAway) => Input(() =>
+        {
+            var activity = Current;
+            if (activity?.State == ActivityState.Resumed)
+                activity.PerformPause();
+            if (activity?.State == ActivityState.Paused)
+                activity.PerformStop();
+            whileAway?.Invoke();
+            if (activity != null && stack.Contains(activity) && !activity.IsFinishing)
+            {
+                activity.PerformStart();
+                activity.PerformResume();
+            }
+        });
+
         /// <summary>The current activity's options menu.</summary>
         public static IMenu Menu => Current?.OptionsMenu;
 
@@ -204,6 +221,27 @@ namespace Android.App
             bool swiped = false;
             Input(() => swiped = list.SwipeRow(position, direction));
             return swiped;
+        }
+
+        /// <summary>Points the camera at a photo: a still capture delivers this JPEG file's bytes, and the
+        /// current activity's camera previews become available (so a camera screen opens its camera).</summary>
+        public static void DeliverPhoto(string jpegFile) => Input(() =>
+        {
+            Hardware.Camera2.CameraManager.Scene = System.IO.File.ReadAllBytes(jpegFile);
+            var views = new List<View> { Current?.ContentView };
+            for (int i = 0; i < views.Count; i++)
+                if (views[i] is TextureView texture)
+                    texture.MakeAvailable();
+                else if (views[i] is ViewGroup group)
+                    for (int k = 0; k < group.ChildCount; k++)
+                        views.Add(group.GetChildAt(k));
+        });
+
+        /// <summary>Shows an image to the QR scanner that scans now (if any): it decodes it and reports a code found.</summary>
+        public static void DeliverQrImage(string imageFile)
+        {
+            var image = System.IO.File.ReadAllBytes(imageFile);
+            Input(() => ZXing.Mobile.ZXingSurfaceView.Scanning?.Analyze(image));
         }
 
         /// <summary>The shown view with this id name (Resource.Id field): the top dialog is searched first.</summary>

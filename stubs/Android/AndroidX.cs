@@ -1065,6 +1065,9 @@ namespace AndroidX.ViewPager.Widget
             DispatchScrolled();
         }
 
+        /// <summary>Only the current page is on screen.</summary>
+        internal override bool IsChildShown(View child) => adapter != null && items.TryGetValue(current, out var item) && adapter.IsViewFromObject(child, item);
+
         public void AddOnPageChangeListener(IOnPageChangeListener listener) => listeners.Add(listener);
 
         public void RemoveOnPageChangeListener(IOnPageChangeListener listener) => listeners.Remove(listener);

@@ -1,4 +1,4 @@
-// Stand-in for Android.Hardware.Camera2 and Android.Media (not served here): the camera opens and configures, but is inert — it delivers no frames or photos yet.
+// Stand-in for Android.Hardware.Camera2 and Android.Media (not served here): a camera looking at a still scene (the photo the host delivers), answering requests with a simple focus/exposure model and delivering the scene's JPEG to an ImageReader on a still capture.
 using System.Collections.Generic;
 using Android.Graphics;
 using Android.OS;
@@ -16,6 +16,9 @@ namespace Android.Hardware.Camera2
         private CameraManager()
         {
         }
+
+        /// <summary>What the lens sees: the JPEG the host delivered (AndroidHost.DeliverPhoto), or null.</summary>
+        internal static byte[] Scene { get; set; }
 
         public string[] GetCameraIdList() => new[] { "0" };
 
@@ -57,11 +60,11 @@ namespace Android.Hardware.Camera2
 
         public string Id { get; }
 
-        public void Close()
-        {
-        }
+        internal bool IsClosed { get; private set; }
 
-        public CaptureRequest.Builder CreateCaptureRequest(CameraTemplate templateType) => new CaptureRequest.Builder();
+        public void Close() => IsClosed = true;
+
+        public CaptureRequest.Builder CreateCaptureRequest(CameraTemplate templateType) => new CaptureRequest.Builder(templateType);
 
         /// <summary>The session is configured: OnConfigured is posted to the handler's looper.</summary>
         public void CreateCaptureSession(IList<Surface> outputs, CameraCaptureSession.StateCallback callback, Handler handler) =>
@@ -90,9 +93,20 @@ namespace Android.Hardware.Camera2
         StillCapture = 2,
     }
 
-    /// <summary>Requests are accepted and ignored (no capture results come back yet).</summary>
+    /// <summary>
+    /// Each request is answered on its handler with a capture result from a simple model of a still
+    /// scene: an autofocus trigger locks the focus (a cancel unlocks it); exposure searches until a
+    /// precapture trigger meters it (one result in Precapture, then Converged). While a repeating
+    /// request is set, one of its frames follows each single request (no endless stream of frames).
+    /// A request targeting an ImageReader's surface delivers the scene's JPEG to that reader.
+    /// </summary>
     public class CameraCaptureSession : Java.Lang.Object
     {
+        private ControlAFState afState = ControlAFState.Inactive;
+        private ControlAEState aeState = ControlAEState.Searching;
+        private (CaptureRequest request, CaptureCallback listener, Handler handler)? repeating;
+        private bool closed;
+
         internal CameraCaptureSession(CameraDevice device)
         {
             Device = device;
@@ -100,13 +114,28 @@ namespace Android.Hardware.Camera2
 
         public CameraDevice Device { get; }
 
-        public int Capture(CaptureRequest request, CaptureCallback listener, Handler handler) => 0;
-
-        public int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler) => 0;
-
-        public void StopRepeating()
+        public int Capture(CaptureRequest request, CaptureCallback listener, Handler handler)
         {
+            Post(handler, () =>
+            {
+                Answer(request, listener);
+                if (repeating is { } first)
+                    Post(first.handler, () =>
+                    {
+                        if (repeating is { } frame)
+                            Answer(frame.request, frame.listener);
+                    });
+            });
+            return 0;
         }
+
+        public int SetRepeatingRequest(CaptureRequest request, CaptureCallback listener, Handler handler)
+        {
+            repeating = (request, listener, handler);
+            return 0;
+        }
+
+        public void StopRepeating() => repeating = null;
 
         public void AbortCaptures()
         {
@@ -114,6 +143,41 @@ namespace Android.Hardware.Camera2
 
         public void Close()
         {
+            closed = true;
+            repeating = null;
+        }
+
+        private void Post(Handler handler, System.Action action) =>
+            (handler ?? new Handler(Looper.MainLooper)).Post(() =>
+            {
+                if (!closed && !Device.IsClosed)
+                    action();
+            });
+
+        private void Answer(CaptureRequest request, CaptureCallback listener)
+        {
+            var afTrigger = (ControlAFTrigger?)request.Get(CaptureRequest.ControlAfTrigger);
+            if (afTrigger == ControlAFTrigger.Start)
+                afState = ControlAFState.FocusedLocked;
+            else if (afTrigger == ControlAFTrigger.Cancel)
+                afState = ControlAFState.Inactive;
+            else if (afState != ControlAFState.FocusedLocked)
+                afState = (ControlAFMode?)request.Get(CaptureRequest.ControlAfMode) == ControlAFMode.ContinuousPicture ? ControlAFState.PassiveFocused : ControlAFState.Inactive;
+
+            if ((ControlAEPrecaptureTrigger?)request.Get(CaptureRequest.ControlAePrecaptureTrigger) == ControlAEPrecaptureTrigger.Start)
+                aeState = ControlAEState.Precapture;
+            else if (aeState == ControlAEState.Precapture)
+                aeState = ControlAEState.Converged;
+
+            foreach (var target in request.Targets)
+                if (target is Media.ImageReader.ReaderSurface reader && CameraManager.Scene != null)
+                    reader.Reader.Deliver(CameraManager.Scene);
+
+            listener?.OnCaptureCompleted(this, request, new TotalCaptureResult(new Dictionary<CaptureResult.Key, Java.Lang.Object>
+            {
+                [CaptureResult.ControlAfState] = (int)afState,
+                [CaptureResult.ControlAeState] = (int)aeState,
+            }));
         }
 
         public abstract class CaptureCallback : Java.Lang.Object
@@ -136,9 +200,18 @@ namespace Android.Hardware.Camera2
 
     public class CaptureRequest : Java.Lang.Object
     {
-        private CaptureRequest()
+        private readonly Dictionary<Key, Java.Lang.Object> values;
+
+        private CaptureRequest(Dictionary<Key, Java.Lang.Object> values, List<Surface> targets)
         {
+            this.values = values;
+            Targets = targets;
         }
+
+        internal List<Surface> Targets { get; }
+
+        /// <summary>The int value set for the key, or null.</summary>
+        internal int? Get(Key key) => values.TryGetValue(key, out var value) && value is Java.Lang.Integer i ? i.IntValue() : (int?)null;
 
         public static Key ControlAfMode { get; } = new Key();
         public static Key ControlAeMode { get; } = new Key();
@@ -155,28 +228,32 @@ namespace Android.Hardware.Camera2
 
         public class Builder : Java.Lang.Object
         {
-            internal Builder()
+            private readonly Dictionary<Key, Java.Lang.Object> values = new Dictionary<Key, Java.Lang.Object>();
+            private readonly List<Surface> targets = new List<Surface>();
+
+            internal Builder(CameraTemplate template)
             {
+                Template = template;
             }
 
-            public void AddTarget(Surface outputTarget)
-            {
-            }
+            internal CameraTemplate Template { get; }
 
-            public void Set(Key key, Java.Lang.Object value)
-            {
-            }
+            public void AddTarget(Surface outputTarget) => targets.Add(outputTarget);
 
-            public CaptureRequest Build() => new CaptureRequest();
+            public void Set(Key key, Java.Lang.Object value) => values[key] = value;
+
+            /// <summary>A snapshot: later changes to the builder do not touch built requests.</summary>
+            public CaptureRequest Build() => new CaptureRequest(new Dictionary<Key, Java.Lang.Object>(values), new List<Surface>(targets));
         }
     }
 
     public class CaptureResult : Java.Lang.Object
     {
-        private readonly Dictionary<Key, Java.Lang.Object> values = new Dictionary<Key, Java.Lang.Object>();
+        private readonly Dictionary<Key, Java.Lang.Object> values;
 
-        internal CaptureResult()
+        internal CaptureResult(Dictionary<Key, Java.Lang.Object> values)
         {
+            this.values = values;
         }
 
         public static Key ControlAfState { get; } = new Key();
@@ -194,7 +271,7 @@ namespace Android.Hardware.Camera2
 
     public class TotalCaptureResult : CaptureResult
     {
-        internal TotalCaptureResult()
+        internal TotalCaptureResult(Dictionary<Key, Java.Lang.Object> values) : base(values)
         {
         }
     }
@@ -271,27 +348,58 @@ namespace Android.Hardware.Camera2.Params
 
 namespace Android.Media
 {
-    /// <summary>Receives still images from the camera; none arrive yet.</summary>
+    /// <summary>Receives still images from the camera: each is queued and the listener told on its handler.</summary>
     public class ImageReader : Java.Lang.Object
     {
         private readonly Queue<Image> images = new Queue<Image>();
+        private IOnImageAvailableListener listener;
+        private Handler handler;
+        private bool closed;
 
         private ImageReader()
         {
+            Surface = new ReaderSurface(this);
         }
 
         public static ImageReader NewInstance(int width, int height, ImageFormatType format, int maxImages) => new ImageReader();
 
-        public Surface Surface { get; } = new Surface();
+        public Surface Surface { get; }
 
         public void SetOnImageAvailableListener(IOnImageAvailableListener listener, Handler handler)
         {
+            this.listener = listener;
+            this.handler = handler;
         }
 
         public Image AcquireNextImage() => images.Count > 0 ? images.Dequeue() : null;
 
         public void Close()
         {
+            closed = true;
+            images.Clear();
+        }
+
+        /// <summary>A camera's still capture into this reader.</summary>
+        internal void Deliver(byte[] jpeg)
+        {
+            if (closed)
+                return;
+            images.Enqueue(new Image(jpeg));
+            (handler ?? new Handler(Looper.MainLooper)).Post(() =>
+            {
+                if (!closed)
+                    listener?.OnImageAvailable(this);
+            });
+        }
+
+        internal sealed class ReaderSurface : Surface
+        {
+            internal ReaderSurface(ImageReader reader)
+            {
+                Reader = reader;
+            }
+
+            internal ImageReader Reader { get; }
         }
 
         public interface IOnImageAvailableListener

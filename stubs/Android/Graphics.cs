@@ -1,9 +1,10 @@
-// Stand-in for Android.Graphics, .Graphics.Drawables and Android.Animation (not served here): colours, inert drawables and animators, bitmaps as plain data.
+// Stand-in for Android.Graphics, .Graphics.Drawables and Android.Animation (not served here): colours, inert drawables and animators, bitmaps decoded and encoded by SkiaSharp.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using Android.Content.Res;
+using SkiaSharp;
 
 namespace Android.Graphics
 {
@@ -152,58 +153,50 @@ namespace Android.Graphics
         }
     }
 
-    /// <summary>
-    /// An image as plain data: size and ARGB pixels. For now nothing is decoded or encoded:
-    /// <see cref="BitmapFactory"/> reads only the size from a JPEG or PNG header (Pixels stays null),
-    /// and <see cref="Compress"/> writes nothing. A real codec can later fill Pixels and write JPEG here.
-    /// </summary>
+    /// <summary>An image decoded, scaled, cropped and encoded by SkiaSharp.</summary>
     public sealed class Bitmap : Java.Lang.Object
     {
-        internal Bitmap(int width, int height, int[] pixels)
+        internal Bitmap(SKBitmap image)
         {
-            Width = width;
-            Height = height;
-            Pixels = pixels;
+            Image = image;
         }
 
-        public int Width { get; }
+        internal SKBitmap Image { get; }
 
-        public int Height { get; }
+        public int Width => Image.Width;
 
-        /// <summary>Row-major ARGB pixels, or null while the image is not decoded.</summary>
-        public int[] Pixels { get; }
+        public int Height => Image.Height;
 
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
         {
             if (dstWidth <= 0 || dstHeight <= 0)
                 throw new ArgumentException("width and height must be > 0");
-            int[] pixels = null;
-            if (src.Pixels != null)
-            {
-                pixels = new int[dstWidth * dstHeight];
-                for (int y = 0; y < dstHeight; y++)
-                    for (int x = 0; x < dstWidth; x++)
-                        pixels[y * dstWidth + x] = src.Pixels[(int)((long)y * src.Height / dstHeight) * src.Width + (int)((long)x * src.Width / dstWidth)];
-            }
-            return new Bitmap(dstWidth, dstHeight, pixels);
+            var scaled = new SKBitmap(new SKImageInfo(dstWidth, dstHeight, src.Image.ColorType, src.Image.AlphaType));
+            src.Image.ScalePixels(scaled, new SKSamplingOptions(filter ? SKFilterMode.Linear : SKFilterMode.Nearest));
+            return new Bitmap(scaled);
         }
 
         public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height)
         {
             if (x < 0 || y < 0 || width <= 0 || height <= 0 || x + width > source.Width || y + height > source.Height)
                 throw new ArgumentException("the area must lie within the bitmap and not be empty");
-            int[] pixels = null;
-            if (source.Pixels != null)
-            {
-                pixels = new int[width * height];
-                for (int row = 0; row < height; row++)
-                    Array.Copy(source.Pixels, (y + row) * source.Width + x, pixels, row * width, width);
-            }
-            return new Bitmap(width, height, pixels);
+            var area = new SKBitmap();
+            source.Image.ExtractSubset(area, SKRectI.Create(x, y, width, height));
+            return new Bitmap(area.Copy());
         }
 
-        /// <summary>Inert for now: no encoder, so nothing is written and false is returned.</summary>
-        public bool Compress(CompressFormat format, int quality, Stream stream) => false;
+        /// <summary>Writes the image in the format; false if it cannot be encoded.</summary>
+        public bool Compress(CompressFormat format, int quality, Stream stream)
+        {
+            var skFormat = format == CompressFormat.Png ? SKEncodedImageFormat.Png : format == CompressFormat.Webp ? SKEncodedImageFormat.Webp : SKEncodedImageFormat.Jpeg;
+            using (var data = Image.Encode(skFormat, quality))
+            {
+                if (data == null)
+                    return false;
+                data.SaveTo(stream);
+                return true;
+            }
+        }
 
         public enum CompressFormat
         {
@@ -215,37 +208,14 @@ namespace Android.Graphics
 
     public static class BitmapFactory
     {
-        /// <summary>Reads the size of a JPEG or PNG (pixels are not decoded yet); null if it is neither.</summary>
+        /// <summary>Decodes an image (JPEG, PNG, …); null if the bytes are no image.</summary>
         public static Bitmap DecodeByteArray(byte[] data, int offset, int length)
         {
-            var size = ImageSize(data, offset, length);
-            return size == null ? null : new Bitmap(size.Value.width, size.Value.height, null);
-        }
-
-        private static (int width, int height)? ImageSize(byte[] d, int offset, int length)
-        {
-            int end = offset + length;
-            if (length >= 24 && d[offset] == 0x89 && d[offset + 1] == 'P' && d[offset + 2] == 'N' && d[offset + 3] == 'G')
-                return (BigEndian(d, offset + 16, 4), BigEndian(d, offset + 20, 4));
-            if (length < 4 || d[offset] != 0xFF || d[offset + 1] != 0xD8)
-                return null;
-            int i = offset + 2;
-            while (i + 9 < end && d[i] == 0xFF)
+            using (var stream = new MemoryStream(data, offset, length, false))
             {
-                byte marker = d[i + 1];
-                if (marker >= 0xC0 && marker <= 0xCF && marker != 0xC4 && marker != 0xC8 && marker != 0xCC)
-                    return (BigEndian(d, i + 7, 2), BigEndian(d, i + 5, 2));
-                i += 2 + BigEndian(d, i + 2, 2);
+                var image = SKBitmap.Decode(stream);
+                return image == null ? null : new Bitmap(image);
             }
-            return null;
-        }
-
-        private static int BigEndian(byte[] d, int at, int count)
-        {
-            int value = 0;
-            for (int k = 0; k < count; k++)
-                value = value << 8 | d[at + k];
-            return value;
         }
     }
 }

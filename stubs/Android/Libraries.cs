@@ -1,4 +1,4 @@
-// Stand-ins for the Android libraries Lottie, FFImageLoading (Cross/Svg), ZXing.Net.Mobile's scanner view and Plugin.CurrentActivity (not served here): views that only remember what they are given.
+// Stand-ins for the Android libraries Lottie, FFImageLoading (Cross/Svg), ZXing.Net.Mobile's scanner view and Plugin.CurrentActivity (not served here): views that only remember what they are given, except the scanner, which decodes images with ZXing.Net.
 using System;
 using System.Collections.Generic;
 using Android.Animation;
@@ -9,6 +9,7 @@ using Android.OS;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
+using SkiaSharp;
 
 namespace Com.Airbnb.Lottie
 {
@@ -157,7 +158,7 @@ namespace FFImageLoading.Cross
 
 namespace ZXing.Mobile
 {
-    /// <summary>The QR scanner view. Inert for now: it remembers whether it scans and the result callback.</summary>
+    /// <summary>The QR scanner view: while scanning, an image the host shows it (AndroidHost.DeliverQrImage) is decoded with ZXing.Net.</summary>
     public class ZXingSurfaceView : SurfaceView
     {
         private Action<Result> resultCallback;
@@ -166,6 +167,9 @@ namespace ZXing.Mobile
         {
             ScanningOptions = options;
         }
+
+        /// <summary>The scanner that scans now, if any.</summary>
+        internal static ZXingSurfaceView Scanning { get; private set; }
 
         public MobileBarcodeScanningOptions ScanningOptions { get; private set; }
 
@@ -178,11 +182,36 @@ namespace ZXing.Mobile
             resultCallback = scanResultCallback;
             ScanningOptions = options ?? ScanningOptions;
             IsAnalyzing = true;
+            Scanning = this;
         }
 
-        public void StopScanning() => IsAnalyzing = false;
+        public void StopScanning()
+        {
+            IsAnalyzing = false;
+            if (Scanning == this)
+                Scanning = null;
+        }
 
         public void ToggleTorch() => IsTorchOn = !IsTorchOn;
+
+        /// <summary>Decodes the image with the scanning options' formats; a code found goes to the callback.</summary>
+        internal void Analyze(byte[] image)
+        {
+            if (!IsAnalyzing)
+                return;
+            using (var bitmap = SKBitmap.Decode(image)?.Copy(SKColorType.Rgba8888))
+            {
+                if (bitmap == null)
+                    return;
+                var reader = new BarcodeReaderGeneric();
+                reader.Options.TryHarder = true;
+                if (ScanningOptions?.PossibleFormats?.Count > 0)
+                    reader.Options.PossibleFormats = ScanningOptions.PossibleFormats;
+                var result = reader.Decode(new RGBLuminanceSource(bitmap.Bytes, bitmap.Width, bitmap.Height, RGBLuminanceSource.BitmapFormat.RGBA32));
+                if (result != null)
+                    resultCallback?.Invoke(result);
+            }
+        }
     }
 }
 

@@ -40,7 +40,20 @@ namespace Google.Android.Material.TextField
         {
         }
 
-        public string Hint { get; set; }
+        private string hint;
+
+        /// <summary>Also the hint its field reports, as a TextInputEditText gives its layout's hint.</summary>
+        public string Hint
+        {
+            get => hint;
+            set
+            {
+                hint = value;
+                for (int i = 0; i < ChildCount; i++)
+                    if (GetChildAt(i) is EditText edit)
+                        edit.Hint = value;
+            }
+        }
 
         public bool ErrorEnabled { get; set; }
 

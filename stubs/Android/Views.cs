@@ -389,7 +389,7 @@ namespace Android.Views
         }
     }
 
-    /// <summary>A camera preview target. Inert: it never becomes available (there is no display).</summary>
+    /// <summary>A camera preview target. It becomes available when the host points the camera at a photo (AndroidHost.DeliverPhoto).</summary>
     public class TextureView : View
     {
         public TextureView(Context context) : base(context)
@@ -405,6 +405,15 @@ namespace Android.Views
         public SurfaceTexture SurfaceTexture { get; private set; }
 
         public ISurfaceTextureListener SurfaceTextureListener { get; set; }
+
+        /// <summary>The surface becomes available (once) and the listener is told.</summary>
+        internal void MakeAvailable()
+        {
+            if (SurfaceTexture != null)
+                return;
+            SurfaceTexture = new SurfaceTexture();
+            SurfaceTextureListener?.OnSurfaceTextureAvailable(SurfaceTexture, Width, Height);
+        }
 
         public interface ISurfaceTextureListener
         {

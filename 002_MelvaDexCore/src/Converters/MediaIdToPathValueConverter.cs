@@ -1,6 +1,7 @@
 using System;
 using System.Globalization;
 using MvvmCross.Converters;
+using MelvaDex.Core.Utils;
 
 namespace MelvaDex.Core.Converters
 {
@@ -11,9 +12,10 @@ namespace MelvaDex.Core.Converters
         }
 
         /// <summary>
-        /// Turns an empty id into null, so both empty and null reach the view as null.
+        /// The stored file of the media id (FileUtils.GetNativePath); an empty id turns into null,
+        /// so both empty and null reach the view as null.
         /// </summary>
         protected override string Convert(string value, Type targetType, object parameter, CultureInfo culture) =>
-            string.IsNullOrEmpty(value) ? null : value;
+            string.IsNullOrEmpty(value) ? null : FileUtils.GetNativePath(value);
     }
 }

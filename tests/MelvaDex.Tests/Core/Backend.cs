@@ -27,6 +27,9 @@ namespace MelvaDex.Tests.Core
 
         public string Url { get; }
 
+        /// <summary>The server's own copy of its data folder (tests may publish newer files there).</summary>
+        public string DataDirectory => dataDirectory;
+
         public MelvaDex.Server.Backend.FeedbackEntry[] Feedback => server.Services.GetRequiredService<MelvaDex.Server.Backend>().Feedback.ToArray();
 
         public void Dispose()

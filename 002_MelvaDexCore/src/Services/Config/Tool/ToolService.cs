@@ -100,11 +100,11 @@ namespace MelvaDex.Core.Services.Config.Tool
                 case "e75e86a7-ee57-4902-a440-b54e1dff235c":
                     // Rebuilding the tiles turns the torch off, so the toggle state and the label
                     // begin together.
-                    SetFlashLightOff();
                     flashlightViewItem = ToolViewItemFactory.Create(
                         resourceService.GetText("flashlight_on"),
                         toolModel.MediaId,
                         ToggleFlashlight);
+                    SetFlashLightOff();
                     // The tile is kept so its label and colours can be flipped on each toggle.
                     return flashlightViewItem;
                 case "443e6de9-a4ec-425c-b02e-4a01bff04d22":

@@ -263,10 +263,10 @@ namespace MelvaDex.Core.ViewModels.Tools.UnitConverter
 
         private void StartUnitConvert()
         {
-            // Accepts digits with at most one comma before them, e.g. "12,5" or ",5". A trailing
-            // separator such as "12," does not match, so Result keeps its previous value until a
-            // digit follows.
-            var regex = @"^(\d*\,)?\d+$";
+            // Accepts digits with at most one separator (the keypad's, from CurrentCulture) before
+            // them, e.g. "12,5" or ",5". A trailing separator such as "12," does not match, so
+            // Result keeps its previous value until a digit follows.
+            var regex = $@"^(\d*{Regex.Escape(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator)})?\d+$";
             // "0" returns early without touching Category or the units. LoadUI relies on this
             // before any category exists.
             if (Input.Equals("0"))
