@@ -68,6 +68,8 @@ namespace MelvaDex.Run
             RealmConfiguration.DefaultConfiguration = new RealmConfiguration(Path.Combine(phone.DataDirectory, "default.realm"));
             MainThread.Context = AndroidHost.UiContext;
             AndroidHost.DeviceLocale = ParseLocale(options.Locale ?? "en-GB");
+            // As on a phone, the app's culture is the device locale's when it starts.
+            CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = new CultureInfo(options.Locale ?? "en-GB");
             if (options.Server != null)
             {
                 Configuration.BaseUrl = options.Server.TrimEnd('/');
