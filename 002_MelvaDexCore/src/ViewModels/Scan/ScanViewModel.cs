@@ -3,7 +3,6 @@ using System.Reactive.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using MvvmCross.Commands;
-using Xamarin.Essentials;
 using MelvaDex.Core.Custom;
 using MelvaDex.Core.DTOs;
 using MelvaDex.Core.Parameter;
@@ -24,12 +23,6 @@ namespace MelvaDex.Core.ViewModels.Scan
     /// </summary>
     public class ScanViewModel : DorrerioBaseViewModel
     {
-        private bool internetAccess;
-        public bool InternetAccess { get => internetAccess; set { internetAccess = value; RaisePropertyChanged(() => InternetAccess); } }
-
-        private string noInternetAccess;
-        public string NoInternetAccess { get => noInternetAccess; set { noInternetAccess = value; RaisePropertyChanged(() => NoInternetAccess); } }
-
         /// <summary>
         /// True while a photo is being detected; further photos are ignored meanwhile.
         /// </summary>
@@ -65,13 +58,6 @@ namespace MelvaDex.Core.ViewModels.Scan
         public override void LoadUI()
         {
             Title = resourceService.GetText("scan_title");
-            NoInternetAccess = resourceService.GetText("no_internet_access");
-        }
-
-        public override void ViewAppearing()
-        {
-            base.ViewAppearing();
-            InternetAccess = Connectivity.NetworkAccess == NetworkAccess.Internet;
         }
 
         /// <summary>
