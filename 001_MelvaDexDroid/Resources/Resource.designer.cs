@@ -2,7 +2,7 @@
 // generates (there is no Android SDK here). One constant per resource under Resources/; the file of
 // a field is its name in lower case (Layout.Base_RecyclerView_Layout is layout/base_recyclerview_layout.xml,
 // Drawable.Home is drawable/home.xml). Each type has its own 0x7F block and all values are distinct;
-// the five ids the code writes as numbers keep those numbers.
+// the five ids the code writes as numbers keep those numbers (trash among them, outside its block).
 namespace MelvaDex.Droid
 {
     public partial class Resource
@@ -42,7 +42,8 @@ namespace MelvaDex.Droid
             public const int Questionmark = 2131230734;
             public const int scan = 2131230735;
             public const int Settings = 2131230736;
-            public const int trash = 2131230737;
+            // Literal 2131296856 in NotesActivity.cs (the swipe drawable); the same drawable FavoritesActivity.cs names.
+            public const int trash = 2131296856;
         }
 
         public partial class Id
