@@ -119,12 +119,24 @@ namespace MelvaDex.Tests.Droid
             phone.Execute("type et_notes Milk and eggs");
             Assert.Contains("| Shopping | Milk and eggs |", phone.Execute("menu checkmark"));
 
+            // The list left and opened again: the first visit's list, not collected yet, still hears the next save.
+            phone.Execute("back");
+            phone.Execute("tap recyclerView 4");
+            phone.Execute("tap fab");
+            phone.Execute("dialog Create Tiles");
+            phone.Execute("type et_notes Silicone white");
+            var list = phone.Execute("menu checkmark");
+            Assert.Contains("rv: list of 2", list);
+            Assert.Contains("| Tiles | Silicone white |", list);
+
             phone.Execute("tap rv 0");
             Assert.Contains("edittext_dialog_et: \"Shopping\"", phone.Execute("tap toolbar"));
             Assert.StartsWith("activity NoteActivity \"Groceries\"", phone.Execute("dialog Rename Groceries"));
             Assert.Contains("| Groceries | Milk and eggs |", phone.Execute("back"));
 
-            Assert.Contains("No notes yet", phone.Execute("swipe rv 0"));
+            var left = phone.Execute("swipe rv 0");
+            Assert.Contains("rv: list of 1", left);
+            Assert.DoesNotContain("Groceries", left);
         }
 
         [Fact]

@@ -127,14 +127,15 @@ namespace MelvaDex.Core.ViewModels.Tools.Notes
 
         /// <summary>
         /// Runs for every NoteModel update message, such as a save or rename on the note page. The
-        /// row with the same Id is refreshed in place instead of reloading the list. The Count
-        /// check skips the lookup when the list is empty.
+        /// row with the same Id is refreshed in place instead of reloading the list. A list without
+        /// that Id (such as one left earlier and not collected yet) has nothing to refresh.
         /// </summary>
         private void NoteUpdated(UpdateMessage<Models.NoteModel> message)
         {
-            if (Notes.Count > 0)
+            var item = Notes.FirstOrDefault(i => i.Id == message.Entity.Id);
+            if (item != null)
             {
-                Factories.NoteViewItemFactory.Update(Notes.FirstOrDefault(i => i.Id == message.Entity.Id), message.Entity);
+                Factories.NoteViewItemFactory.Update(item, message.Entity);
             }
         }
 
