@@ -46,6 +46,8 @@ namespace MelvaDex.Run
         private static readonly TimeSpan Quiet = TimeSpan.FromMilliseconds(150);
         private static readonly TimeSpan SettleCap = TimeSpan.FromSeconds(10);
         private static readonly TimeSpan TimerWait = TimeSpan.FromSeconds(1);
+        private static readonly TimeSpan TiltHold = TimeSpan.FromSeconds(1);
+        private int externalIntentsShown;
 
         private Phone(string dataDirectory)
         {
@@ -144,7 +146,7 @@ namespace MelvaDex.Run
                     break;
                 case "tilt":
                     Need(4);
-                    OnUi(() => Accelerometer.Feed(Float(words[1]), Float(words[2]), Float(words[3])));
+                    Hold(Float(words[1]), Float(words[2]), Float(words[3]));
                     break;
                 case "rotate":
                     Need(2);
@@ -175,7 +177,9 @@ namespace MelvaDex.Run
                     throw new ArgumentException($"Unknown command \"{command}\".");
             }
             Settle(timers);
-            return Screen();
+            var opened = AndroidHost.ExternalIntents.Skip(externalIntentsShown).Select(i => $"opened in another app: {i.Action} {i.Data}\n").ToArray();
+            externalIntentsShown += opened.Length;
+            return Screen() + string.Concat(opened);
         }
 
         /// <summary>Pumps until the screen shows the text; returns the screen, or throws with it after the timeout.</summary>
@@ -301,6 +305,8 @@ namespace MelvaDex.Run
                 case Toolbar toolbar:
                     if (!string.IsNullOrEmpty(toolbar.Title))
                         Line(OneLine(toolbar.Title));
+                    else if (name != null && view.Clickable)
+                        Line("(tap)");
                     break;
                 case CompoundButton check:
                     Line((check.Checked ? "[x] " : "[ ] ") + OneLine(check.Text));
@@ -443,6 +449,16 @@ namespace MelvaDex.Run
                 AndroidHost.Swipe(pager, n > before + 1);
                 if (pager.CurrentItem == before)
                     break;
+            }
+        }
+
+        /// <summary>The phone held still at this angle for a moment: the reading comes again at the pace the app asked for.</summary>
+        private static void Hold(float x, float y, float z)
+        {
+            for (var held = TimeSpan.Zero; held < TiltHold; held += Accelerometer.Interval)
+            {
+                OnUi(() => Accelerometer.Feed(x, y, z));
+                AndroidHost.PumpFor(Accelerometer.Interval);
             }
         }
 

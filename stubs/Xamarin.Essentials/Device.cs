@@ -40,7 +40,20 @@ namespace Xamarin.Essentials
 
         public static bool IsMonitoring { get; private set; }
 
-        public static void Start(SensorSpeed sensorSpeed) => IsMonitoring = true;
+        /// <summary>Host side: the time between readings at the speed the app asked for (Android's sensor delays).</summary>
+        public static TimeSpan Interval { get; private set; } = TimeSpan.FromMilliseconds(200);
+
+        public static void Start(SensorSpeed sensorSpeed)
+        {
+            IsMonitoring = true;
+            Interval = TimeSpan.FromMilliseconds(sensorSpeed switch
+            {
+                SensorSpeed.Fastest => 5,
+                SensorSpeed.Game => 20,
+                SensorSpeed.UI => 60,
+                _ => 200,
+            });
+        }
 
         public static void Stop() => IsMonitoring = false;
 

@@ -101,10 +101,9 @@ namespace MelvaDex.Tests.Droid
             phone.Execute("type etSearch aria cart");
             phone.WaitFor("rvInstructions: list of 1\n  [0] Aria cartridge replacement | Aria\n");
 
-            Assert.StartsWith("activity InstructionsActivity", phone.Execute("tap rvInstructions 0"));
-            var opened = AndroidHost.ExternalIntents.Last();
-            Assert.Equal(Intent.ActionView, opened.Action);
-            Assert.Equal($"{backend.Url}/web/instructions/aria-cartridge.html", opened.Data.ToString());
+            screen = phone.Execute("tap rvInstructions 0");
+            Assert.StartsWith("activity InstructionsActivity", screen);
+            Assert.EndsWith($"opened in another app: {Intent.ActionView} {backend.Url}/web/instructions/aria-cartridge.html\n", screen);
 
             phone.Execute("type etSearch zzz");
             phone.WaitFor("tvInstructionDesc: No instructions found");

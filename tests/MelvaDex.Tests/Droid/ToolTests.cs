@@ -20,14 +20,6 @@ namespace MelvaDex.Tests.Droid
             return phone;
         }
 
-        private static string Tilt(Phone phone, string reading, int times)
-        {
-            string screen = null;
-            for (int i = 0; i < times; i++)
-                screen = phone.Execute("tilt " + reading);
-            return screen;
-        }
-
         [Fact]
         public void TheFlashlightTileTogglesTheTorchWithItsTitleAndColoursAndLeavingTurnsItOff()
         {
@@ -50,24 +42,25 @@ namespace MelvaDex.Tests.Droid
             var phone = AtTools();
             phone.Execute("tilt 0 1 0");
             Assert.StartsWith("activity SpiritLevelActivity", phone.Execute("tap recyclerView 1"));
-            Assert.Contains("tv_degree: 2.9°", phone.Execute("tilt 0.1 1 0"));
+            Assert.Contains("tv_degree: 5.7°", phone.Execute("tilt 0.1 1 0"));
 
             phone.Execute("tap iv_lock");
             Assert.Equal(MelvaDex.Droid.Resource.Drawable.@lock, ((ImageView)phone.Find("iv_lock")).ImageResourceId);
-            Assert.Contains("tv_degree: 2.9°", phone.Execute("tilt 0.5 1 0"));
+            Assert.Contains("tv_degree: 5.7°", phone.Execute("tilt 0.5 1 0"));
             Assert.Contains("dialog \"Level locked\"", phone.Execute("tap iv_calibration"));
             phone.Execute("dialog OK");
             phone.Execute("tap iv_lock");
 
-            // Laid down (tipped a little), the window of readings fills and the flat level takes over.
-            Assert.StartsWith("activity FlatSpiritLevelActivity", Tilt(phone, "0.1 0 1", 20));
-            Assert.Contains("degreeYTv: -5.7°", phone.Execute("tilt 0.1 0 1"));
+            // Laid down (tipped a little) and held, the window of readings fills and the flat level takes over.
+            var flat = phone.Execute("tilt 0.1 0 1");
+            Assert.StartsWith("activity FlatSpiritLevelActivity", flat);
+            Assert.Contains("degreeYTv: -5.7°", flat);
             phone.Execute("tap calibrateBtn");
             Assert.Equal(C13, ((ImageView)phone.Find("calibrateBtn")).ImageTintList.DefaultColor);
             Assert.Contains("degreeYTv: -0.0°", phone.Execute("tilt 0.1 0 1"));
 
             // Raised again, it turns back to the upright level.
-            Assert.StartsWith("activity SpiritLevelActivity", Tilt(phone, "0 1 0", 10));
+            Assert.StartsWith("activity SpiritLevelActivity", phone.Execute("tilt 0 1 0"));
         }
 
         [Fact]
@@ -129,7 +122,7 @@ namespace MelvaDex.Tests.Droid
             Assert.Contains("rv: list of 2", list);
             Assert.Contains("| Tiles | Silicone white |", list);
 
-            phone.Execute("tap rv 0");
+            Assert.Contains("toolbar: (tap)", phone.Execute("tap rv 0"));
             Assert.Contains("edittext_dialog_et: \"Shopping\"", phone.Execute("tap toolbar"));
             Assert.StartsWith("activity NoteActivity \"Groceries\"", phone.Execute("dialog Rename Groceries"));
             Assert.Contains("| Groceries | Milk and eggs |", phone.Execute("back"));
