@@ -130,6 +130,7 @@ namespace MelvaDex.Tests.Droid
             var left = phone.Execute("swipe rv 0");
             Assert.Contains("rv: list of 1", left);
             Assert.DoesNotContain("Groceries", left);
+            Assert.Contains("No notes yet", phone.Execute("swipe rv 0"));
         }
 
         [Fact]
