@@ -42,7 +42,7 @@ namespace MelvaDex.Droid
             public const int Questionmark = 2131230734;
             public const int scan = 2131230735;
             public const int Settings = 2131230736;
-            // Literal 2131296856 in NotesActivity.cs (the swipe drawable); the same drawable FavoritesActivity.cs names.
+            // The value the app's code gives the swipe drawable of NotesActivity.cs and FavoritesActivity.cs.
             public const int trash = 2131296856;
         }
 
@@ -66,7 +66,7 @@ namespace MelvaDex.Droid
             public const int degreeYTv = 2131296272;
             public const int deleteTitle = 2131296273;
             public const int deleteTv = 2131296274;
-            // Literal 2131296422 in SecondPageFragment.cs and ThirdPageFragment.cs: the description TextView.
+            // The value the app's code gives the description TextView of SecondPageFragment.cs and ThirdPageFragment.cs.
             public const int descriptionTv = 2131296422;
             public const int drawer_layout = 2131296275;
             public const int edittext_dialog_et = 2131296276;
@@ -113,7 +113,7 @@ namespace MelvaDex.Droid
             public const int nav_host_fragment = 2131296317;
             public const int navigation_drawer_container = 2131296318;
             public const int navigation_side_menu = 2131296319;
-            // Literal 2131296670 in CalculatorCell.cs: the TextView of item_operation.
+            // The value the app's code gives the TextView of item_operation (CalculatorCell.cs).
             public const int operationTv = 2131296670;
             public const int pb_progress = 2131296320;
             public const int progressBar = 2131296321;
@@ -147,14 +147,14 @@ namespace MelvaDex.Droid
             public const int spiritLevel = 2131296349;
             public const int spiritLevelLayout = 2131296350;
             public const int startTourButton = 2131296351;
-            // Literal 2131296787 in FavoriteCell.cs: the TextView bound to Subtitle.
+            // The value the app's code gives the TextView bound to Subtitle (FavoriteCell.cs).
             public const int subtitle = 2131296787;
             public const int switchOnlySettingsUse = 2131296352;
             public const int targetUnitButton = 2131296353;
             public const int texture = 2131296354;
             public const int third_page_indicator = 2131296355;
             public const int timestamp = 2131296356;
-            // Literal 2131296828 in ConfiguratorCell.cs and LanguageCell.cs.
+            // The value the app's code gives the title of ConfiguratorCell.cs and LanguageCell.cs.
             public const int title = 2131296828;
             public const int titleTv = 2131296357;
             public const int toggle_qr_button = 2131296358;

@@ -167,6 +167,9 @@ namespace Android.Graphics
 
         public int Height => Image.Height;
 
+        /// <summary>Frees the pixels; the bitmap is not to be used after.</summary>
+        public void Recycle() => Image.Dispose();
+
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
         {
             if (dstWidth <= 0 || dstHeight <= 0)

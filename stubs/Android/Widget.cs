@@ -90,8 +90,6 @@ namespace Android.Widget
 
         public int LineHeight => (int)Math.Round(TextSize * 1.2f);
 
-        public float LineSpacingExtra => 0f;
-
         public int MaxLines { get; private set; } = int.MaxValue;
 
         public void SetMaxLines(int maxLines) => MaxLines = maxLines;

@@ -26,12 +26,12 @@ namespace MelvaDex.Droid.Custom
 
         /// <summary>
         /// Runs after XML attributes are applied, so these values override layout styling. The
-        /// enabled background is always set first.
+        /// background follows the enabled state the layout gave.
         /// </summary>
         private void Initialize()
         {
             Typeface = Android.Graphics.Typeface.DefaultBold;
-            SetBackgroundResource(Resource.Drawable.background_button);
+            SetBackgroundResource(Enabled ? Resource.Drawable.background_button : Resource.Drawable.background_button_disabled);
             SetTextColor(ContextCompat.GetColorStateList(Context, Resource.Color.btn_text_color));
             SetAllCaps(false);
             SetTextSize(ComplexUnitType.Sp, 12);

@@ -12,7 +12,7 @@ namespace MelvaDex.Droid.Custom
         {
         }
 
-        public override int Opacity => (int)Format.Rgba8888;
+        public override int Opacity => (int)Format.Transparent;
 
         public override void Draw(Canvas canvas)
         {

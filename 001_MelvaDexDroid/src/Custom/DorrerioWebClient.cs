@@ -31,10 +31,11 @@ namespace MelvaDex.Droid.Custom
 
             // This is a case-sensitive match on the whole URL: ".PDF", or a query after ".pdf",
             // takes the other branch. Matching URLs open in an external viewer through
-            // ACTION_VIEW.
+            // ACTION_VIEW, and the web view stays on its page.
             if (url.EndsWith(".pdf"))
             {
                 activity.StartActivity(new Intent(Intent.ActionView, request.Url));
+                return true;
             }
             else
             {

@@ -15,15 +15,15 @@ namespace MelvaDex.Droid.Extensions
             // imageRes must be the exact field name in Resource.Drawable. An unknown name makes
             // GetField return null and GetValue throw.
             var image = (int)typeof(Resource.Drawable).GetField(imageRes).GetValue(null);
-            var drawable = AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(activity, image);
+            var drawable = AndroidX.AppCompat.Content.Res.AppCompatResources.GetDrawable(activity, image).Mutate();
 
             menuItem.SetShowAsActionFlags(ShowAsAction.Always | ShowAsAction.WithText);
             menuItem.SetIcon(drawable);
             drawable.SetTint(color);
 
             var icon = menuItem.Icon;
-            // Mutate comes before the colour filter so other users of the same drawable resource
-            // are not recoloured.
+            // Mutate comes before the tint and the colour filter so other users of the same
+            // drawable resource are not recoloured.
             icon?.Mutate();
             icon?.SetColorFilter(color, PorterDuff.Mode.SrcAtop);
 

@@ -1,6 +1,9 @@
+using System.IO;
 using System.Linq;
 using System.Reactive.Linq;
+using System.Text.RegularExpressions;
 using MelvaDex.Core.DTOs;
+using MelvaDex.Core.Services.Config.ControlElement;
 using MelvaDex.Core.Services.Config.Country;
 using MelvaDex.Core.Services.Config.Resource;
 using MelvaDex.Core.Services.Preferences;
@@ -30,6 +33,26 @@ namespace MelvaDex.Tests.Core
             app.Resolve<ISyncService>().SyncAll().Catch(Observable.Empty<System.Reactive.Unit>()).DefaultIfEmpty().Wait();
             Assert.Equal("Scan a product", app.Resolve<IResourceService>().GetText("tile_scan"));
             Assert.Empty(app.Dialogs);
+        }
+
+        [Fact]
+        public void ANewerVersionWhoseDataFailedToComeIsLoadedOnTheNextSync()
+        {
+            using var backend = new Backend();
+            var app = new CoreApp(baseUrl: backend.Url);
+            app.Launch();
+            app.Next<WelcomeViewModel>();
+            var index = Path.Combine(backend.DataDirectory, "config", "index.json");
+            var controls = Path.Combine(backend.DataDirectory, "config", "control_elements.json");
+            File.WriteAllText(index, Regex.Replace(File.ReadAllText(index), @"(""control_elements"",\s*""version"": )2", "${1}3"));
+            var json = File.ReadAllText(controls);
+            File.Delete(controls);
+            var sync = app.Resolve<ISyncService>();
+
+            sync.SyncAll().DefaultIfEmpty().Wait();
+            File.WriteAllText(controls, json.Replace("\"value\": 10", "\"value\": 7"));
+            sync.SyncAll().DefaultIfEmpty().Wait();
+            Assert.Equal(7, app.Resolve<IControlElementService>().GetDurationScanSeries());
         }
 
         [Fact]

@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Specialized;
 using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Widget;
+using MelvaDex.Droid.Custom.Base;
 using MelvaDex.Run;
 using MelvaDex.Tests.Core;
+using Xamarin.Essentials;
 using Xunit;
 
 namespace MelvaDex.Tests.Droid
@@ -95,6 +98,9 @@ namespace MelvaDex.Tests.Droid
             var screen = phone.Execute("tap rv 4");
             Assert.Contains("etSearch: \"\" (hint: Search by model or name)", screen);
             Assert.Contains("tvInstructionDesc: No instructions found", screen);
+            // The list's rows change on the UI thread only.
+            var onUiThread = new System.Collections.Concurrent.ConcurrentBag<bool>();
+            ((INotifyCollectionChanged)((BaseRecyclerView)phone.Find("rvInstructions")).ItemsSource).CollectionChanged += (sender, args) => onUiThread.Add(MainThread.IsMainThread);
 
             phone.Execute("type etSearch aria");
             phone.WaitFor("rvInstructions: list of 2\n  [0] Aria kitchen mixer installation | Aria\n  [1] Aria cartridge replacement | Aria\n");
@@ -107,6 +113,8 @@ namespace MelvaDex.Tests.Droid
 
             phone.Execute("type etSearch zzz");
             phone.WaitFor("tvInstructionDesc: No instructions found");
+            Assert.NotEmpty(onUiThread);
+            Assert.DoesNotContain(false, onUiThread);
         }
     }
 }

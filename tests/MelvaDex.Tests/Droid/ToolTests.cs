@@ -64,7 +64,7 @@ namespace MelvaDex.Tests.Droid
         }
 
         [Fact]
-        public void TheCalculatorComputesAndRefusesToDivideByZero()
+        public void TheCalculatorComputesRefusesToDivideByZeroAndStartsANewInputAfterAResult()
         {
             var phone = AtTools();
             phone.Execute("tap recyclerView 2");
@@ -79,6 +79,12 @@ namespace MelvaDex.Tests.Droid
             Assert.Contains("resultTv: " + message, phone.Execute("tap rv 17"));
             Assert.Contains("inputEt: \"2/0\"", phone.Execute("tap rv 19"));
             Assert.Contains("inputEt: \"0\"", phone.Execute("tap rv 0"));
+
+            // Keys: 12 = "1", 14 = "3". A result longer than a number may be typed still gives way.
+            foreach (var key in new[] { 12, 3, 14 })
+                phone.Execute("tap rv " + key);
+            Assert.Contains("inputEt: \"0.3333333333333333\"", phone.Execute("tap rv 19"));
+            Assert.Contains("inputEt: \"5\"", phone.Execute("tap rv 9"));
         }
 
         [Fact]

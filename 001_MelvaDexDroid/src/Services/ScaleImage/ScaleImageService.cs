@@ -32,6 +32,8 @@ namespace MelvaDex.Droid.Services.ScaleImage
                     Bitmap.CreateBitmap(scaledBitmap, 0, xOffset, resolution, resolution);
 
                 croppedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, resultStream);
+                scaledBitmap.Recycle();
+                croppedBitmap.Recycle();
             }
             else
             {
@@ -44,7 +46,12 @@ namespace MelvaDex.Droid.Services.ScaleImage
                     Bitmap.CreateBitmap(scaledBitmap, yOffset, 0, resolution, resolution);
 
                 croppedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, resultStream);
+                scaledBitmap.Recycle();
+                croppedBitmap.Recycle();
             }
+
+            // The native pixels are freed at once rather than left to the garbage collector.
+            bitmap.Recycle();
 
             return Convert.ToBase64String(resultStream.ToArray());
         }

@@ -24,7 +24,7 @@ namespace MelvaDex.Droid.Views.Cells
             var height = recyclerView.Height / 5;
             root.LayoutParameters.Width = width;
             root.LayoutParameters.Height = height;
-            var titleTv = root.FindViewById<Android.Widget.TextView>(2131296670);
+            var titleTv = root.FindViewById<Android.Widget.TextView>(Resource.Id.operationTv);
 
             var set = this.CreateBindingSet<CalculatorCell, CalculatorViewItem>();
             set.Bind(titleTv).For(v => v.Text)

@@ -17,7 +17,7 @@ namespace MelvaDex.Droid.Views.Cells
     {
         public override void OnSetupRecyclerViewCell(Android.Views.View root)
         {
-            var titleTv = root.FindViewById<DorrerioTextView>(2131296828);
+            var titleTv = root.FindViewById<DorrerioTextView>(Resource.Id.title);
             var iconImageView = root.FindViewById<MvxSvgCachedImageView>(Resource.Id.iconImageView);
             
             // Lets the cached image view render SVG icons through FFImageLoading, with 64 as the

@@ -17,7 +17,7 @@ namespace MelvaDex.Droid.Views.Cells
             // Label for the delete action comes from the item, so each row can carry its own text.
             var deleteTv = root.FindViewById<DorrerioTextView>(Resource.Id.deleteTv);
             var titleTv = root.FindViewById<TextView>(Resource.Id.titleTv);
-            var contentTv = root.FindViewById<TextView>(2131296787);
+            var contentTv = root.FindViewById<TextView>(Resource.Id.subtitle);
 
             var set = this.CreateBindingSet<FavoriteCell, FavoriteViewItem>();
             set.Bind(deleteTv).For(v => v.Text)

@@ -17,7 +17,7 @@ namespace MelvaDex.Droid.Views.Cells
         public override void OnSetupRecyclerViewCell(Android.Views.View root)
         {
             // The title is the only bound view; a language cell shows just its name.
-            var titleTv = root.FindViewById<TextView>(2131296828);
+            var titleTv = root.FindViewById<TextView>(Resource.Id.title);
 
             var set = this.CreateBindingSet<LanguageCell, LanguageViewItem>();
             set.Bind(titleTv).For(v => v.Text)

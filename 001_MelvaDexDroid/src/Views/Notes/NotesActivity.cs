@@ -53,7 +53,7 @@ namespace MelvaDex.Droid.Views.Notes
 
 			// A swiped row is passed to ViewModel.Delete. The helper is attached to the inner
 			// MvxRecyclerView because ItemTouchHelper needs a RecyclerView.
-			var ith = new ItemTouchHelper(new BaseSwipeHelper(recyclerView.MvxRecyclerView, ViewModel.Delete, 2131296856));
+			var ith = new ItemTouchHelper(new BaseSwipeHelper(recyclerView.MvxRecyclerView, ViewModel.Delete, Resource.Drawable.trash));
 			ith.AttachToRecyclerView(recyclerView.MvxRecyclerView);
 
 			var fab = FindViewById<FloatingActionButton>(Resource .Id.fab);

@@ -143,10 +143,10 @@ namespace MelvaDex.Core.Services.Rest
              request.AddQueryParameter(Configuration.RequestIdKey, requestId);
              request.AddQueryParameter(Configuration.ResultIdKey, resultId);
              request.AddQueryParameter(Configuration.StatusKey, status.ToString());
-             // Builds a JSON array of strings by hand, e.g. ["A1","B2"]; quotes inside model
-             // numbers are not escaped.
-             var body = "[\"" + string.Join("\",\"", modelNumbers) + "\"]";
-             request.AddJsonBody(body);
+             // A JSON array of strings, e.g. ["A1","B2"], sent as it is: AddJsonBody would
+             // serialize that text once more into a JSON string.
+             var body = JsonConvert.SerializeObject(modelNumbers);
+             request.AddParameter("application/json", body, ParameterType.RequestBody);
              // Runs synchronously on the calling thread before the observable is returned, and its
              // result is discarded.
              client.Execute(request);
@@ -213,7 +213,7 @@ namespace MelvaDex.Core.Services.Rest
          public IObservable<InstructionsDTO> GetInstructions(string searchText)
          {
              var lang = preferencesService.GetSelectedLanguagePref();
-             var url = string.Format(Configuration.CatalogUrl,searchText,lang);
+             var url = string.Format(Configuration.CatalogUrl,Uri.EscapeDataString(searchText),lang);
              var client = new RestClient(url);
              var request = new RestRequest();
              request.AddHeader(Configuration.APIKey, Configuration.APIValue);

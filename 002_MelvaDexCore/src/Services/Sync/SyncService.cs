@@ -170,13 +170,15 @@ namespace MelvaDex.Core.Services.Sync
                 // untouched.
                 if(indexModel.Version > version) 
                 {
-                    indexService.Create(indexModel);
                     return restService.GetCountriesDTO().SelectMany(countriesDTO => {
                             // Per-item resources are fetched and written first; only after all of
                             // them complete is the country list itself replaced, because Concat
                             // waits for the first sequence to finish.
                             return CheckAndSaveCountry(countriesDTO.Countries)
                                 .Concat(Observable.Defer(() => Observable.Start(() => {
+                                // The new version is stored only with its data, so a failed
+                                // download is tried again on the next sync.
+                                indexService.Create(indexModel);
                                 return SaveCountries(countriesDTO.Countries);
                             })));
                         });
@@ -230,12 +232,12 @@ namespace MelvaDex.Core.Services.Sync
             return Observable.Defer(() => {
                 if(indexModel.Version > version) 
                 {
-                    indexService.Create(indexModel);
                     return restService.GetLanguagesDTO().SelectMany(languagesDTO => {
                             // Per-language resources are handled before the language list is
                             // replaced, mirroring the country flow.
                             return CheckAndSaveLanguage(languagesDTO.Languages)
                                 .Concat(Observable.Defer(() => Observable.Start(() => {
+                                indexService.Create(indexModel);
                                 return SaveLanguages(languagesDTO.Languages);
                             })));
                         });
@@ -278,13 +280,13 @@ namespace MelvaDex.Core.Services.Sync
             return Observable.Defer(() => {
                 if(indexModel.Version > version) 
                 {
-                    indexService.Create(indexModel);
                     return restService.GetMediaDTO()
                         .SelectMany(mediaDTO => {
                             // The media records are stored before any image download starts, and
                             // the list is then flattened so that each record becomes its own item.
                             var media = mediaDTO.Media;
                             SaveMedia(media);
+                            indexService.Create(indexModel);
                             return media;
                         })
                         .Select(MediaViewItemFactory.Create)
@@ -299,7 +301,6 @@ namespace MelvaDex.Core.Services.Sync
             return Observable.Defer(() => {
                 if(indexModel.Version > version) 
                 {
-                    indexService.Create(indexModel);
                     // All nine unit categories come from one response and are each replaced in
                     // turn, in the same order as the initial load.
                     return restService.GetUnitConverterDTO().Select(unitConverterDTO => {
@@ -312,6 +313,7 @@ namespace MelvaDex.Core.Services.Sync
                         SaveTemperatureCategory(unitConverterDTO.CategoryTemperature);
                         SaveVolumeCategory(unitConverterDTO.CategoryVolume);
                         SaveWaterHardnessCategory(unitConverterDTO.CategoryWaterHardness);
+                        indexService.Create(indexModel);
                         return Unit.Default;
                     });
                 }
@@ -324,10 +326,10 @@ namespace MelvaDex.Core.Services.Sync
             return Observable.Defer(() => {
                 if(indexModel.Version > version) 
                 {
-                    indexService.Create(indexModel);
                     // The control element list is replaced as a whole by whatever the server
                     // returned.
                     return restService.GetControlElementsDTO().Select(controlElementsDTO => {
+                        indexService.Create(indexModel);
                         return SaveControlElements(controlElementsDTO.ControlElements);
                     });
                 }

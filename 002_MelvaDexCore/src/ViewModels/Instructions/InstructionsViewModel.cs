@@ -4,6 +4,7 @@ using System.Reactive.Linq;
 using System.Windows.Input;
 using MvvmCross.Commands;
 using MvvmCross.ViewModels;
+using MelvaDex.Core.Extensions;
 using MelvaDex.Core.Parameter;
 using MelvaDex.Core.Services.Config.Resource;
 using MelvaDex.Core.Services.Instruction;
@@ -71,12 +72,13 @@ namespace MelvaDex.Core.ViewModels.Instructions
                                               .Select(_ => SearchText.Trim()
                                               .Replace(Configuration.Space, Configuration.StarWithSpace))
                                               .Throttle(TimeSpan.FromMilliseconds(750))
+                                              .ObserveOnMainThread()
                                               .DistinctUntilChanged().Do(Console.WriteLine).Select((query) =>
                                               {
                                                   // This runs for every distinct query, empty ones
                                                   // included, so old results are gone before new ones
-                                                  // arrive. It runs on the thread Throttle emits on,
-                                                  // not the one that set SearchText.
+                                                  // arrive. It runs on the main thread, as the list
+                                                  // views read the collection there.
                                                   items.Clear();
                                                   // Throttle emits only after 750 ms without further
                                                   // typing. Typing "p", "pu", "pump" quickly gives one
@@ -85,11 +87,15 @@ namespace MelvaDex.Core.ViewModels.Instructions
                                                   // stay.
                                                   return query;
                                               })
-                                              .Where((query) => query.Length > 0).SelectMany((query) => instructionService.FindInstruction(query))
+                                              // Switch drops the results of a search once a newer query
+                                              // comes, and a failed search gives no results but ends
+                                              // nothing, so later typing still searches.
+                                              .Where((query) => query.Length > 0).Select((query) => instructionService.FindInstruction(query)
+                                                  .Catch(Observable.Empty<InstructionViewItem>()).ObserveOnMainThread()).Switch()
                                               .Subscribe(Items.Add, (Exception error) =>
                                               {
-                                                  // An error ends the subscription, so this view model
-                                                  // runs no further searches after it. The list is
+                                                  // Any other error ends the subscription, so this view
+                                                  // model runs no further searches after it. The list is
                                                   // left empty.
                                                   Console.WriteLine(error.Message);
                                                   items.Clear();

@@ -89,9 +89,9 @@ namespace MelvaDex.Droid.Views.Scan.Tutorial
                 descriptionTv.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
 
                 var availableSpace = descriptionTv.Height - descriptionTv.PaddingTop - descriptionTv.PaddingBottom;
-                // Whole lines that fit in the padded height, e.g. 300 px available with 40 px
-                // lines plus 8 px extra gives 6 lines. Overflow is ellipsized at the end.
-                var linesCount = availableSpace / (descriptionTv.LineHeight + (int) descriptionTv.LineSpacingExtra);
+                // Whole lines that fit in the padded height, e.g. 300 px available with 48 px
+                // lines (extra spacing included) gives 6 lines. Overflow is ellipsized at the end.
+                var linesCount = availableSpace / descriptionTv.LineHeight;
                 
                 descriptionTv.SetMaxLines(linesCount);
                 descriptionTv.Ellipsize = TextUtils.TruncateAt.End;

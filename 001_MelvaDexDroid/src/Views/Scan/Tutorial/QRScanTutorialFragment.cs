@@ -87,7 +87,7 @@ namespace MelvaDex.Droid.Views.Scan.Tutorial
                 var availableSpace = descriptionTv.Height - descriptionTv.PaddingTop - descriptionTv.PaddingBottom;
                 // Integer division drops partial lines; e.g. 250 px over 48 px per line gives 5
                 // lines.
-                var linesCount = availableSpace / (descriptionTv.LineHeight + (int) descriptionTv.LineSpacingExtra);
+                var linesCount = availableSpace / descriptionTv.LineHeight;
                 
                 descriptionTv.SetMaxLines(linesCount);
 

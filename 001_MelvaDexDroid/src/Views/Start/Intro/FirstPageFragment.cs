@@ -31,9 +31,9 @@ namespace MelvaDex.Droid.Views.Start.Intro
                 // Removed on first callback so the line limit is computed once and later layouts
                 // do not recompute it.
                 descriptionTv.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
-                // Integer division drops a partial line, e.g. 300 px inner height with 40 px line
-                // height and 8 px extra spacing gives 6 lines.
-                int maxLines = (descriptionTv.Height - descriptionTv.PaddingTop - descriptionTv.PaddingBottom) / (descriptionTv.LineHeight + (int)descriptionTv.LineSpacingExtra);
+                // Integer division drops a partial line, e.g. 300 px inner height with 48 px line
+                // height (extra spacing included) gives 6 lines.
+                int maxLines = (descriptionTv.Height - descriptionTv.PaddingTop - descriptionTv.PaddingBottom) / descriptionTv.LineHeight;
                 descriptionTv.SetMaxLines(maxLines);
                 descriptionTv.Ellipsize = Android.Text.TextUtils.TruncateAt.End;
             }

@@ -48,7 +48,7 @@ namespace MelvaDex.Droid.Views.Start.Intro
             var view = base.OnCreateView(inflater, container, savedInstanceState);
 
             var titleTv = view.FindViewById<TextView>(Resource.Id.titleTv);
-            var descriptionTv = view.FindViewById<TextView>(2131296422);
+            var descriptionTv = view.FindViewById<TextView>(Resource.Id.descriptionTv);
             var showMoreTv = view.FindViewById<TextView>(Resource.Id.showMoreTv);
             var agreementCheckbox = view.FindViewById<CheckBox>(Resource.Id.agreementCheckBox);
             var agreementTv = view.FindViewById<TextView>(Resource.Id.agreementTv);
@@ -93,9 +93,9 @@ namespace MelvaDex.Droid.Views.Start.Intro
             {
                 // Removed first so later layout passes do not recompute and reset the limit.
                 descriptionTv.ViewTreeObserver.RemoveOnGlobalLayoutListener(this);
-                // Whole lines that fit the padded height, e.g. (400 - 20 - 20) / (40 + 5) = 8;
-                // integer division drops a partial line.
-                var lines = (descriptionTv.Height - descriptionTv.PaddingTop - descriptionTv.PaddingBottom) / (descriptionTv.LineHeight + (int)descriptionTv.LineSpacingExtra);
+                // Whole lines that fit the padded height, e.g. (400 - 20 - 20) / 45 = 8 with the
+                // extra spacing inside the line height; integer division drops a partial line.
+                var lines = (descriptionTv.Height - descriptionTv.PaddingTop - descriptionTv.PaddingBottom) / descriptionTv.LineHeight;
                 descriptionTv.SetMaxLines(lines);
                 // Text past the last fitting line ends in an ellipsis; the "show more" link leads
                 // to the rest.

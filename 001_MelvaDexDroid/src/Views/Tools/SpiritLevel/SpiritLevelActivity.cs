@@ -29,6 +29,7 @@ namespace MelvaDex.Droid.Views.Tools.SpiritLevel
         private ImageView spiritLevel;
         private TextView degreeTv;
         private DisplayRotation orientation;
+        private IDisposable interactionSubscription;
 
         protected override int LayoutId => Resource.Layout.layout_activity_spirit_level;
 
@@ -69,10 +70,19 @@ namespace MelvaDex.Droid.Views.Tools.SpiritLevel
 
             // Subscribes only after Apply, because Interaction is set by the binding; before that
             // it is null and adding the handler would throw.
-            Observable.FromEventPattern(
+            interactionSubscription = Observable.FromEventPattern(
                 h => Interaction.Requested += h,
                 h => Interaction.Requested -= h)
                 .Subscribe(api => SetRotation());
+        }
+
+        /// <summary>
+        /// The view model outlives a recreated activity, so the handler leaves with this one.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            interactionSubscription?.Dispose();
+            base.OnDestroy();
         }
 
         /// <summary>

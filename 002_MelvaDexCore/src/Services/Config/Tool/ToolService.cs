@@ -140,8 +140,8 @@ namespace MelvaDex.Core.Services.Config.Tool
         private void ToggleFlashlight()
         {
             FlashOn = !FlashOn;
-            // Fire and forget; the tile changes before the hardware call, so it shows on even when
-            // the torch fails.
+            // Fire and forget; the tile changes before the hardware call, and a torch that fails
+            // to turn on switches the tile back off.
             SetFlashLightAsync(FlashOn);
         }
 
@@ -164,14 +164,20 @@ namespace MelvaDex.Core.Services.Config.Tool
             catch (FeatureNotSupportedException fnsEx)
             {
                 Console.WriteLine(fnsEx);
+                if (flashOn)
+                    SetFlashLightOff();
             }
             catch (PermissionException pEx)
             {
                 Console.WriteLine(pEx);
+                if (flashOn)
+                    SetFlashLightOff();
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex);
+                if (flashOn)
+                    SetFlashLightOff();
             }
         }
 

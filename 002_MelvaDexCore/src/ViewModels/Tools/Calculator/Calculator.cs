@@ -218,8 +218,9 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
 
         private void AppendNumber(Number number)
         {
-            // Digits are accepted only while the last token's Value is at most 11 characters long.
-            if (Input.Last().Value.Length <= 11)
+            // Digits are accepted only while the last token's Value is at most 11 characters long,
+            // or when they start a new input after a result.
+            if (inputIsResult || Input.Last().Value.Length <= 11)
             {
                 // A lone starting Zero is replaced, so pressing 7 gives "7" rather than "07".
                 if (Input.Count == 1 && Input.Contains(Zero))
@@ -273,11 +274,12 @@ namespace MelvaDex.Core.ViewModels.Tools.Calculator
                     {
                         Input.Clear();
                         inputIsResult = false;
+                        lastNumber = Zero;
                     }
 
-                    // A number may contain only one separator. The press is ignored if the last
-                    // number already has one.
-                    if (!lastNumber.Value.Contains(point.Value))
+                    // A number may contain only one separator, and Pi takes none. The press is
+                    // ignored if the last number already has one.
+                    if (!(lastNumber is Pi) && !lastNumber.Value.Contains(point.Value))
                     {
                         Number newNum = lastNumber.Merge(point);
                         Input.Remove(lastNumber);

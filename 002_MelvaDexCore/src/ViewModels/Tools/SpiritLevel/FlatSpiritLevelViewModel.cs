@@ -247,7 +247,9 @@ namespace MelvaDex.Core.ViewModels.Tools.SpiritLevel
             base.ViewDisappearing();
             // ViewAppearing always assigns the subscription before this runs.
             onChangeDisposable.Dispose();
-            Accelerometer.Stop();
+            // A flip leaves the sensor running for the screen that takes over.
+            if (!keepAccelerometerAlive)
+                Accelerometer.Stop();
         }
 
         #endregion

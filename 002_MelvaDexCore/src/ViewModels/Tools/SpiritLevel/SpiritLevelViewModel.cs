@@ -211,7 +211,9 @@ namespace MelvaDex.Core.ViewModels.Tools.SpiritLevel
         {
             base.ViewDisappearing();
             onChangeDisposable.Dispose();
-            Accelerometer.Stop();
+            // A flip leaves the sensor running for the screen that takes over.
+            if (!keepAccelerometerAlive)
+                Accelerometer.Stop();
         }
 
         #endregion

@@ -282,7 +282,7 @@ namespace MelvaDex.Core.ViewModels.Tools.UnitConverter
         private void ConvertInputUnit()
         {
             // Parsed with the current culture. The regex has already limited the text to digits
-            // and one comma.
+            // and one separator.
             var currentInput = double.Parse(Input);
 #pragma warning disable CS8602
             var sourceUnitValue = unitConverterService.ReadUnitValue(Category.ResourceId, SourceUnit.ResourceId);
