@@ -3,8 +3,8 @@ using System.Linq;
 using System.Reactive.Linq;
 using System.Text.RegularExpressions;
 using MelvaDex.Core.DTOs;
-using MelvaDex.Core.Services.Config.ControlElement;
 using MelvaDex.Core.Services.Config.Country;
+using MelvaDex.Core.Services.Config.Home;
 using MelvaDex.Core.Services.Config.Resource;
 using MelvaDex.Core.Services.Preferences;
 using MelvaDex.Core.Services.Rest;
@@ -42,17 +42,19 @@ namespace MelvaDex.Tests.Core
             var app = new CoreApp(baseUrl: backend.Url);
             app.Launch();
             app.Next<WelcomeViewModel>();
-            var index = Path.Combine(backend.DataDirectory, "config", "index.json");
-            var controls = Path.Combine(backend.DataDirectory, "config", "control_elements.json");
-            File.WriteAllText(index, Regex.Replace(File.ReadAllText(index), @"(""control_elements"",\s*""version"": )2", "${1}3"));
-            var json = File.ReadAllText(controls);
-            File.Delete(controls);
+            // Version 3 of the countries and of Great Britain's resource, which is not there yet.
+            var config = Path.Combine(backend.DataDirectory, "config");
+            foreach (var (file, id) in new[] { ("index.json", "countries"), ("countries.json", "GB") })
+                File.WriteAllText(Path.Combine(config, file), Regex.Replace(File.ReadAllText(Path.Combine(config, file)), $@"(""{id}"",\s*(""name"": ""[^""]*"",\s*)?""version"": )2", "${1}3"));
+            var resource = Path.Combine(config, "country-GB.json");
+            var json = File.ReadAllText(resource);
+            File.Delete(resource);
             var sync = app.Resolve<ISyncService>();
 
+            sync.SyncAll().Catch(Observable.Empty<System.Reactive.Unit>()).DefaultIfEmpty().Wait();
+            File.WriteAllText(resource, json.Replace("\"version\": 2", "\"version\": 3").Replace("\"icon_scan\"", "\"icon_tools\""));
             sync.SyncAll().DefaultIfEmpty().Wait();
-            File.WriteAllText(controls, json.Replace("\"value\": 10", "\"value\": 7"));
-            sync.SyncAll().DefaultIfEmpty().Wait();
-            Assert.Equal(7, app.Resolve<IControlElementService>().GetDurationScanSeries());
+            Assert.Equal("icon_tools", app.Resolve<IHomeService>().Read("b36b1ed4-53ec-4d87-84fb-1efdbdb4e4c5").MediaId);
         }
 
         [Fact]

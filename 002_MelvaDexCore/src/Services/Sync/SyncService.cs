@@ -200,7 +200,9 @@ namespace MelvaDex.Core.Services.Sync
                     // 5 skips it.
                     if(oldModel == null || newModel.Version > oldModel.Version) 
                     {
-                        return restService.GetCountryResourceDTO(newModel.Id).Select(countryResourceDTO => {
+                        // A resource that does not come ends the sync with an error, before the
+                        // list and its version are stored, so the next sync fetches it again.
+                        return restService.GetCountryResourceDTO(newModel.Id).SingleAsync().Select(countryResourceDTO => {
                             // The resource is kept only when its own version matches the version
                             // announced in the list, so a list entry of 5 paired with a resource
                             // reporting 4 writes nothing and still emits a Unit.
@@ -255,7 +257,7 @@ namespace MelvaDex.Core.Services.Sync
                     // equal versions are skipped.
                     if(oldModel == null || newModel.Version > oldModel.Version) 
                     {
-                        return restService.GetLanguageResourceDTO(newModel.Id).Select(languageResourceDTO => {
+                        return restService.GetLanguageResourceDTO(newModel.Id).SingleAsync().Select(languageResourceDTO => {
                             // The resource is accepted only when its version equals the one
                             // announced in the language list; otherwise nothing is written and a
                             // Unit is still emitted.
