@@ -1,9 +1,11 @@
 using System;
 using System.Linq;
+using System.Reactive.Linq;
 using System.Threading;
 using MelvaDex.Core.Parameter;
 using MelvaDex.Core.Services.Favorite;
 using MelvaDex.Core.Services.Preferences;
+using MelvaDex.Core.Services.Rest;
 using MelvaDex.Core.ViewModels;
 using MelvaDex.Core.ViewModels.Scan;
 using MelvaDex.Core.ViewModels.Start;
@@ -35,6 +37,10 @@ namespace MelvaDex.Tests.Core
             Assert.False(string.IsNullOrEmpty(feedback.RequestId));
             Assert.False(string.IsNullOrEmpty(feedback.ResultId));
             Assert.All(result.ScanResults, item => Assert.Contains(item.ModelNr, feedback.Body));
+
+            // Feedback that does not reach the backend is not reported as sent.
+            backend.Dispose();
+            Assert.Empty(app.Resolve<IRestService>().SendFeedback(feedback.RequestId, feedback.ResultId, new[] { "MDX-310" }, 1).ToEnumerable());
         }
 
         [Fact]

@@ -147,10 +147,10 @@ namespace MelvaDex.Core.Services.Rest
              // serialize that text once more into a JSON string.
              var body = JsonConvert.SerializeObject(modelNumbers);
              request.AddParameter("application/json", body, ParameterType.RequestBody);
-             // Runs synchronously on the calling thread before the observable is returned, and its
-             // result is discarded.
-             client.Execute(request);
-             return Observable.Return(Unit.Default);
+             // Runs synchronously on the calling thread before the observable is returned; a failed
+             // request completes the observable without a value.
+             var response = client.Execute(request);
+             return response.StatusCode == HttpStatusCode.OK ? Observable.Return(Unit.Default) : Observable.Empty<Unit>();
          }
 
          public IObservable<string> GetDeeplinkEan(string ean)
