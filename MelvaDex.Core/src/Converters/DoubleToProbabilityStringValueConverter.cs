@@ -12,8 +12,7 @@ namespace MelvaDex.Core.Converters
         /// </summary>
         protected override string Convert(double? value, Type targetType, object parameter, CultureInfo culture)
         {
-            var propability = value == null ? "" : $"{(int)(value * 100)}%";
-            return propability;
+            return value == null ? "" : $"{(int)(value * 100)}%";
         }
     }
 }

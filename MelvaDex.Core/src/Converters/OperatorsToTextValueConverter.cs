@@ -37,26 +37,26 @@ namespace MelvaDex.Core.Converters
                         {
                             // Culture name built from the saved language and country, such as
                             // "de-DE".
-                            var formatNumber = System.Globalization.CultureInfo.GetCultureInfo($"{languageId}-{countryId}");
+                            var selectedCulture = System.Globalization.CultureInfo.GetCultureInfo($"{languageId}-{countryId}");
                             // Counts the digits after the separator; "1234.5" gives 1, "12." gives
                             // 0.
                             var decimalDigits = nodeValue.Split(new[] { ',', '.' })[1].Length;
                             NumberFormatInfo formatNumberInfo = new NumberFormatInfo()
                             {
                                 NumberDecimalDigits = decimalDigits,
-                                NumberDecimalSeparator = formatNumber.NumberFormat.NumberDecimalSeparator,
-                                NumberGroupSeparator = formatNumber.NumberFormat.NumberGroupSeparator
+                                NumberDecimalSeparator = selectedCulture.NumberFormat.NumberDecimalSeparator,
+                                NumberGroupSeparator = selectedCulture.NumberFormat.NumberGroupSeparator
                             };
-                            decimal formatedValue = decimal.Parse(nodeValue, NumberStyles.Number);
+                            decimal parsedValue = decimal.Parse(nodeValue, NumberStyles.Number);
                             // With de-DE, "1234.5" becomes "1.234,5".
-                            converted += $"{formatedValue.ToString("N", formatNumberInfo)}";
+                            converted += parsedValue.ToString("N", formatNumberInfo);
                             // Keeps a just-typed separator visible: "12." would format as "12", so
                             // the culture's separator is put back, giving "12,".
                             if (decimalDigits == 0)
-                                converted += formatNumber.NumberFormat.NumberDecimalSeparator;
+                                converted += selectedCulture.NumberFormat.NumberDecimalSeparator;
                         }
                         else
-                            converted += $"{nodeValue}";
+                            converted += nodeValue;
                     }
                     else
                     {
@@ -68,17 +68,17 @@ namespace MelvaDex.Core.Converters
                         // Percent nodes are appended unformatted.
                         if (!symbol.Equals(Symbols.Percent))
                         {
-                            decimal formatedValue = decimal.Parse(nodeValue, NumberStyles.Number);
+                            decimal parsedValue = decimal.Parse(nodeValue, NumberStyles.Number);
                             // N0 groups the digits with no decimals; with de-DE, "1234" becomes
                             // "1.234".
-                            converted += $"{formatedValue.ToString("N0", formatNumberInfo)}";
+                            converted += parsedValue.ToString("N0", formatNumberInfo);
                         }
                         else
-                            converted += $"{nodeValue}";
+                            converted += nodeValue;
                     }
                 } 
                 else
-                    converted += $"{node.Value}";
+                    converted += node.Value;
             }
             return converted;
         }

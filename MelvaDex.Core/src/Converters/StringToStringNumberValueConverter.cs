@@ -33,10 +33,10 @@ namespace MelvaDex.Core.Converters
                         NumberDecimalSeparator = System.Globalization.CultureInfo.GetCultureInfo($"{languageId}-{countryId}").NumberFormat.NumberDecimalSeparator,
                         NumberGroupSeparator = System.Globalization.CultureInfo.GetCultureInfo($"{languageId}-{countryId}").NumberFormat.NumberGroupSeparator
                     };
-                    decimal formatedValue = decimal.Parse(value, NumberStyles.Number);
+                    decimal parsedValue = decimal.Parse(value, NumberStyles.Number);
                     
                     // With de-DE, "1234.56" becomes "1.234,56".
-                    return $"{formatedValue.ToString("N", formatNumberInfo)}";
+                    return parsedValue.ToString("N", formatNumberInfo);
                 }
                 else
                 {
@@ -45,9 +45,9 @@ namespace MelvaDex.Core.Converters
                     {
                         NumberGroupSeparator = System.Globalization.CultureInfo.GetCultureInfo($"{languageId}-{countryId}").NumberFormat.NumberGroupSeparator,
                     };
-                    decimal formatedValue = decimal.Parse(value, NumberStyles.Number);
+                    decimal parsedValue = decimal.Parse(value, NumberStyles.Number);
                     // N0 groups the digits with no decimals; with de-DE, "1234" becomes "1.234".
-                    return $"{formatedValue.ToString("N0", formatNumberInfo)}";
+                    return parsedValue.ToString("N0", formatNumberInfo);
                 }
             }
             else

@@ -53,10 +53,10 @@ namespace MelvaDex.Core.Services.Legal
         /// Legal pages show both the home navigation and the close icon, unlike the menu's FAQ
         /// page.
         /// </summary>
-        private WebViewParameter CreateParameter(string url)
+        private WebViewParameter CreateParameter(string key)
         {
             return new WebViewParameter {
-                Url = websiteService.GetUrl(url),
+                Url = websiteService.GetUrl(key),
                 ShowHomeNavigation = true,
                 ShowCloseIcon = true
             };

@@ -27,7 +27,7 @@ namespace MelvaDex.Core.Services.Rest
         private IObservable<T> GetConfigDTO<T>(string path)
         {
             var url = $"{Configuration.BaseUrl}/{Configuration.Resource}/{path}";
-            return (from response in DownloadRessourceFile(url)
+            return (from response in DownloadResourceFile(url)
                     where !string.IsNullOrEmpty(response)
                     select JsonConvert.DeserializeObject<T>(response));
 
@@ -96,7 +96,7 @@ namespace MelvaDex.Core.Services.Rest
              }).Select(response => response.RawBytes);
          }
 
-         private IObservable<string> DownloadRessourceFile(string url)
+         private IObservable<string> DownloadResourceFile(string url)
          {
              return Observable.Start(() =>
              {

@@ -36,8 +36,8 @@ namespace MelvaDex.Core.ViewModels.Start
         {
             base.Setup();
 
-            var isCountryDefined = systemService.SystemCountry();
-            var isLanguageDefined = systemService.SystemLanguage();
+            var systemCountry = systemService.SystemCountry();
+            var systemLanguage = systemService.SystemLanguage();
             var isDsgvoAccepted = preferencesService.GetDSGVOPref();
             var isAttentionAccepted = preferencesService.GetAttentionPref();
 
@@ -47,7 +47,7 @@ namespace MelvaDex.Core.ViewModels.Start
             {
                 // If system settings are followed but that country/language pair is unsupported,
                 // fall back to GB/en in both preferences and service.
-                if (preferencesService.GetUseSystemSettingsPref() && !countryLanguageService.CountryLanguageExists(isCountryDefined, isLanguageDefined))
+                if (preferencesService.GetUseSystemSettingsPref() && !countryLanguageService.CountryLanguageExists(systemCountry, systemLanguage))
                 {
                     SetDefaultLanguage();
                     countryLanguageService.ChangeCountry("GB");

@@ -48,14 +48,14 @@ namespace MelvaDex.Core.Services.Config.Resource
 
                 // A dialog appears for each missing key, so one incomplete file can raise several
                 // dialogs.
-                var view = new DialogBuilder()
+                var dialogBuilder = new DialogBuilder()
                 {
                     Title = "Config-File Error",
                     Message = $"Config-File \"language-{selectedLanguage}\" does not contain ResourceId [{key}].\nPlease check your language files.\n\n" + $"Current settings:\n" + $"country [{selectedCountry}] language\u00A0[{selectedLanguage}]",
                     PositiveButtonText = "OK"
                 };
                 
-                dialogService.ShowDialog(view);
+                dialogService.ShowDialog(dialogBuilder);
 
                 // The bracketed key is shown in place of the text, keeping the UI usable.
                 return $"[{key}]";

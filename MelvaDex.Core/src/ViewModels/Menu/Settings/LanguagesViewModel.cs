@@ -24,14 +24,14 @@ namespace MelvaDex.Core.ViewModels.Menu.Settings
         private readonly ICountryService countryService;
         private readonly ICountryLanguageService countryLanguageService;
 
-        private MvxObservableCollection<LanguageViewItem> langauges = new MvxObservableCollection<LanguageViewItem>();
+        private MvxObservableCollection<LanguageViewItem> languages = new MvxObservableCollection<LanguageViewItem>();
 
         public MvxObservableCollection<LanguageViewItem> Languages
         {
-            get => langauges;
+            get => languages;
             set
             {
-                langauges = value;
+                languages = value;
                 RaisePropertyChanged(() => Languages);
             }
         }

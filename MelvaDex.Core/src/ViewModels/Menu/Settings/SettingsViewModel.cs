@@ -127,7 +127,7 @@ namespace MelvaDex.Core.ViewModels.Menu.Settings
         private void SetSystemSettings()
         {
             var systemCountry = systemService.SystemCountry();
-            var systemlanguage = systemService.SystemLanguage();
+            var systemLanguage = systemService.SystemLanguage();
 
             // Turning the setting off changes nothing here: the last stored country and language
             // stay selected.
@@ -138,17 +138,17 @@ namespace MelvaDex.Core.ViewModels.Menu.Settings
 
                 // Switches when either value differs. A stored pair with the device's language but
                 // another country still switches.
-                if (preferencesService.GetUseSystemSettingsPref() && (!country.Equals(systemCountry) || !language.Equals(systemlanguage)))
+                if (preferencesService.GetUseSystemSettingsPref() && (!country.Equals(systemCountry) || !language.Equals(systemLanguage)))
                 {
                     // The preferences are saved right away. The country and language change runs
                     // on the thread pool below.
                     preferencesService.SetSelectedCountryPref(systemCountry);
-                    preferencesService.SetSelectedLanguagePref(systemlanguage);
+                    preferencesService.SetSelectedLanguagePref(systemLanguage);
 
                     Observable.Start(() =>
                     {
                         countryLanguageService.ChangeCountry(systemCountry);
-                        countryLanguageService.ChangeLanguage(systemlanguage);
+                        countryLanguageService.ChangeLanguage(systemLanguage);
 
                         // The display and texts are refreshed only after both changes finish, so
                         // the new language's texts are read. This runs on the pool thread, not the

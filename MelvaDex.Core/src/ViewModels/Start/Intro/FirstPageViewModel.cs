@@ -99,6 +99,6 @@ namespace MelvaDex.Core.ViewModels.Start.Intro
             More = resourceService.GetText("more");
         }
 
-        private WebViewParameter CreateParameter(string url) => new WebViewParameter { Url = websiteService.GetUrl(url), ShowCloseIcon = true };
+        private WebViewParameter CreateParameter(string key) => new WebViewParameter { Url = websiteService.GetUrl(key), ShowCloseIcon = true };
     }
 }

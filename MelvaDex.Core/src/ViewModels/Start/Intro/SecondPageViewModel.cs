@@ -18,7 +18,7 @@ namespace MelvaDex.Core.ViewModels.Start.Intro
     public class SecondPageViewModel : DorrerioBaseViewModel, IIntroPageViewModel
     {
         private readonly IMvxMessenger messenger;
-        private readonly IPreferencesService preferenceService;
+        private readonly IPreferencesService preferencesService;
         private readonly IResourceService resourceService;
         private readonly IWebsiteService websiteService;
 
@@ -83,10 +83,10 @@ namespace MelvaDex.Core.ViewModels.Start.Intro
             }
         }
 
-        public SecondPageViewModel(IMvxMessenger messenger, IPreferencesService preferenceService, IResourceService resourceService, IWebsiteService websiteService)
+        public SecondPageViewModel(IMvxMessenger messenger, IPreferencesService preferencesService, IResourceService resourceService, IWebsiteService websiteService)
         {
             this.messenger = messenger;
-            this.preferenceService = preferenceService;
+            this.preferencesService = preferencesService;
             this.resourceService = resourceService;
             this.websiteService = websiteService;
         }
@@ -113,7 +113,7 @@ namespace MelvaDex.Core.ViewModels.Start.Intro
         /// </summary>
         private void Accepted()
         {
-            preferenceService.SetDSGVOPref(!CanContinue);
+            preferencesService.SetDSGVOPref(!CanContinue);
             CanContinue = !CanContinue;
         }
 
@@ -125,6 +125,6 @@ namespace MelvaDex.Core.ViewModels.Start.Intro
             Accept = resourceService.GetText("accept");
         }
 
-        private WebViewParameter CreateParameter(string url) => new WebViewParameter { Url = websiteService.GetUrl(url), ShowCloseIcon = true };
+        private WebViewParameter CreateParameter(string key) => new WebViewParameter { Url = websiteService.GetUrl(key), ShowCloseIcon = true };
     }
 }

@@ -104,10 +104,10 @@ namespace MelvaDex.Core.ViewModels.Tools.SpiritLevel
 
         #region Constructor
 
-        public SpiritLevelViewModel(IResourceService resourceService, IDialogService dialogsService, ISpiritLevelService spiritLevelService)
+        public SpiritLevelViewModel(IResourceService resourceService, IDialogService dialogService, ISpiritLevelService spiritLevelService)
         {
             this.resourceService = resourceService;
-            dialogService = dialogsService;
+            this.dialogService = dialogService;
             this.spiritLevelService = spiritLevelService;
         }
 
