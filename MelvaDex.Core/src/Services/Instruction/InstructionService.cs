@@ -20,9 +20,7 @@ namespace MelvaDex.Core.Services.Instruction
         {
             // A failed or non-200 search emits null, which is dropped, so no results and a failure
             // look the same to callers.
-            var instructionList =   restService.GetInstructions(searchText).Where(i => i != null).SelectMany(i => i.Instructions).Select(InstructionViewItemFactory.Create);
-
-            return instructionList;
+            return restService.GetInstructions(searchText).Where(i => i != null).SelectMany(i => i.Instructions).Select(InstructionViewItemFactory.Create);
         }
     }
 }

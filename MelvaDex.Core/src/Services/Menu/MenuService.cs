@@ -39,7 +39,7 @@ namespace MelvaDex.Core.Services.Menu
         public MvxObservableCollection<MenuViewItem> ReadAll()
         {
 
-            var readAllView = new MvxObservableCollection<MenuViewItem>
+            return new MvxObservableCollection<MenuViewItem>
             {
 
               
@@ -60,14 +60,13 @@ namespace MelvaDex.Core.Services.Menu
                     () => { navigationService.SingleNavigation<LegalViewModel>(); }),
 
             };
-            return readAllView;
         }
 
-        private WebViewParameter CreateParameter(string url)
+        private WebViewParameter CreateParameter(string key)
         {
             return new WebViewParameter
             {
-                Url = websiteService.GetUrl(url),
+                Url = websiteService.GetUrl(key),
             };
         }
 

@@ -23,9 +23,8 @@ namespace MelvaDex.Core.Services.Note
 
         public IObservable<NoteViewItem> ReadAll()
         {
-            var readAllView = GetInstance().All<NoteModel>()
+            return GetInstance().All<NoteModel>()
                 .Select(NoteViewItemFactory.Create).ToObservable(); 
-            return readAllView;
         }
 
         public void Update(string id, string title, string content)

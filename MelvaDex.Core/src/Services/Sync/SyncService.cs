@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reactive;
 using System.Reactive.Linq;
 using MelvaDex.Core.Factories;
+using MelvaDex.Core.Models.Configs;
 using MelvaDex.Core.ResourceLoader;
 using MelvaDex.Core.Services.Config.ControlElement;
 using MelvaDex.Core.Services.Config.Configurator;
@@ -187,7 +189,7 @@ namespace MelvaDex.Core.Services.Sync
             });
         }
 
-        private IObservable<Unit> CheckAndSaveCountry(global::System.Collections.Generic.List<Models.Configs.CountryModel> countries)
+        private IObservable<Unit> CheckAndSaveCountry(List<CountryModel> countries)
         {
             return countries.ToObservable()
                 .SelectMany(newModel => {
@@ -248,7 +250,7 @@ namespace MelvaDex.Core.Services.Sync
             });
         }
 
-        private IObservable<Unit> CheckAndSaveLanguage(global::System.Collections.Generic.List<Models.Configs.LanguageModel> languages)
+        private IObservable<Unit> CheckAndSaveLanguage(List<LanguageModel> languages)
         {
             return languages.ToObservable()
                 .SelectMany(newModel => {
@@ -425,70 +427,70 @@ namespace MelvaDex.Core.Services.Sync
         /// Each Save method clears its store before creating the new records, so the store ends up
         /// holding exactly the given list; an empty list leaves the store empty.
         /// </summary>
-        private Unit SaveIndex(global::System.Collections.Generic.List<Models.Configs.IndexModel> indices) 
+        private Unit SaveIndex(List<IndexModel> indices) 
         {
             indexService.Clear();
             indexService.Create(indices);
             return Unit.Default;
         }
 
-        private Unit SaveMedia(global::System.Collections.Generic.List<Models.Configs.MediaModel> media)
+        private Unit SaveMedia(List<MediaModel> media)
         {
             mediaService.Clear();
             mediaService.Create(media);
             return Unit.Default;
         }
 
-        private Unit SaveLanguages(global::System.Collections.Generic.List<Models.Configs.LanguageModel> languages)
+        private Unit SaveLanguages(List<LanguageModel> languages)
         {
             languageService.Clear();
             languageService.Create(languages);
             return Unit.Default;
         }
 
-        private Unit SaveCountries(global::System.Collections.Generic.List<Models.Configs.CountryModel> countries)
+        private Unit SaveCountries(List<CountryModel> countries)
         {
             countryService.Clear();
             countryService.Create(countries);
             return Unit.Default;
         }
 
-        private Unit SaveResources(global::System.Collections.Generic.List<Models.Configs.ResourceModel> resources)
+        private Unit SaveResources(List<ResourceModel> resources)
         {
             resourceService.Clear();
             resourceService.Create(resources);
             return Unit.Default;
         }
 
-        private Unit SaveConfigurators(global::System.Collections.Generic.List<Models.Configs.ConfiguratorModel> configurators)
+        private Unit SaveConfigurators(List<ConfiguratorModel> configurators)
         {
             configuratorService.Clear();
             configuratorService.Create(configurators);
             return Unit.Default;
         }
 
-        private Unit SaveTools(global::System.Collections.Generic.List<Models.Configs.ToolModel> tools)
+        private Unit SaveTools(List<ToolModel> tools)
         {
             toolService.Clear();
             toolService.Create(tools);
             return Unit.Default;
         }
 
-        private Unit SaveHome(global::System.Collections.Generic.List<Models.Configs.HomeModel> homes)
+        private Unit SaveHome(List<HomeModel> homes)
         {
             homeService.Clear();
             homeService.Create(homes);
             return Unit.Default;
         }
 
-        private Unit SaveWebsites(global::System.Collections.Generic.List<Models.Configs.WebsiteModel> websites)
+        private Unit SaveWebsites(List<WebsiteModel> websites)
         {
             websiteService.Clear();
             websiteService.Create(websites);
             return Unit.Default;
         }
 
-        private Unit SaveLegend(global::System.Collections.Generic.List<Models.Configs.LegendModel> legend)
+        private Unit SaveLegend(List<LegendModel> legend)
         {
             legendService.Clear();
             legendService.Create(legend);
@@ -552,7 +554,7 @@ namespace MelvaDex.Core.Services.Sync
             return Unit.Default;
         }
 
-        private Unit SaveControlElements(global::System.Collections.Generic.List<Models.Configs.ControlElementModel> controlElements)
+        private Unit SaveControlElements(List<ControlElementModel> controlElements)
         {
             controlElementService.Clear();
             controlElementService.Create(controlElements);

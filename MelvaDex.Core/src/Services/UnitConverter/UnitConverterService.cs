@@ -98,7 +98,7 @@ namespace MelvaDex.Core.Services.UnitConverter
         /// </summary>
         public MvxObservableCollection<UnitConverterViewItem> ReadCategories()
         {
-            MvxObservableCollection<UnitConverterViewItem> unitConverterViewItems = new MvxObservableCollection<UnitConverterViewItem>
+            return new MvxObservableCollection<UnitConverterViewItem>
             {
                 CreateUnitConverterViewItem(categoryLengthService.ReadFirst().ResourceId),
                 CreateUnitConverterViewItem(categoryTemperatureService.ReadFirst().ResourceId),
@@ -110,8 +110,6 @@ namespace MelvaDex.Core.Services.UnitConverter
                 CreateUnitConverterViewItem(categorySpeedService.ReadFirst().ResourceId),
                 CreateUnitConverterViewItem(categoryWaterHardnessService.ReadFirst().ResourceId)
             };
-
-            return unitConverterViewItems;
         }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace MelvaDex.Core.Factories.UnitConverter.Category
         /// </summary>
         public static CategoryAreaViewItem Create(CategoryAreaModel categoryAreaModel)
         {
-            var areas = new MvvmCross.ViewModels.MvxObservableCollection<UnitViewItem>();
+            var areas = new MvxObservableCollection<UnitViewItem>();
             // ToList forces the lazy Select to run; without it no area would be added to the
             // collection.
             categoryAreaModel.Areas.Select(area =>

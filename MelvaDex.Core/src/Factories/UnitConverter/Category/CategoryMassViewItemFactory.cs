@@ -17,7 +17,7 @@ namespace MelvaDex.Core.Factories.UnitConverter.Category
         /// </summary>
         public static CategoryMassViewItem Create(CategoryMassModel categoryMassModel)
         {
-            var masses = new MvvmCross.ViewModels.MvxObservableCollection<UnitViewItem>();
+            var masses = new MvxObservableCollection<UnitViewItem>();
             // ToList forces the lazy Select to run; without it no mass would be added to the
             // collection.
             categoryMassModel.Masses.Select(mass =>

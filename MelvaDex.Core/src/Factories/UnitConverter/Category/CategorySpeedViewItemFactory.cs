@@ -17,7 +17,7 @@ namespace MelvaDex.Core.Factories.UnitConverter.Category
         /// </summary>
         public static CategorySpeedViewItem Create(CategorySpeedModel categorySpeedModel)
         {
-            var speeds = new MvvmCross.ViewModels.MvxObservableCollection<UnitViewItem>();
+            var speeds = new MvxObservableCollection<UnitViewItem>();
             // ToList forces the lazy Select to run; without it no speed would be added to the
             // collection.
             categorySpeedModel.Speeds.Select(speed =>

@@ -17,7 +17,7 @@ namespace MelvaDex.Core.Factories.UnitConverter.Category
         /// </summary>
         public static CategoryTemperatureViewItem Create(CategoryTemperatureModel categoryTemperatureModel)
         {
-            var temperatures = new MvvmCross.ViewModels.MvxObservableCollection<UnitViewItem>();
+            var temperatures = new MvxObservableCollection<UnitViewItem>();
             // ToList forces the lazy Select to run; without it no temperature would be added to
             // the collection, leaving the category empty.
             categoryTemperatureModel.Temperatures.Select(temperature =>

@@ -17,7 +17,7 @@ namespace MelvaDex.Core.Factories.UnitConverter.Category
         /// </summary>
         public static CategoryWaterHardnessViewItem Create(CategoryWaterHardnessModel categoryWaterHardnessModel)
         {
-            var waterHardnesses = new MvvmCross.ViewModels.MvxObservableCollection<UnitViewItem>();
+            var waterHardnesses = new MvxObservableCollection<UnitViewItem>();
             // ToList forces the lazy Select to run; without it no water hardness unit would be
             // added to the collection, leaving the category empty.
             categoryWaterHardnessModel.WaterHardnesses.Select(waterHardness =>

@@ -63,7 +63,7 @@ namespace MelvaDex.Core.Services.Config.Country
         public IObservable<CountryViewItem> ReadAll()
         {
             return Observable.Defer(() =>
-                ((IEnumerable<CountryModel>)Read()).Select(CountryViewItemFactory.Create).ToObservable());
+                Read().Select(CountryViewItemFactory.Create).ToObservable());
         }
 
         /// <summary>

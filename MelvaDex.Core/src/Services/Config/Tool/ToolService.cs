@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using MvvmCross.ViewModels;
 using Xamarin.Essentials;
@@ -60,7 +61,7 @@ namespace MelvaDex.Core.Services.Config.Tool
         /// Hides the base Create so each tool stores its position in the file as Index; this method
         /// runs only when called through the ToolService type.
         /// </summary>
-        public void Create(global::System.Collections.Generic.IEnumerable<ToolModel> models)
+        public void Create(IEnumerable<ToolModel> models)
         {
             var realm = GetInstance();
             realm.Write(() =>
@@ -86,11 +87,10 @@ namespace MelvaDex.Core.Services.Config.Tool
                 // The URL is resolved once, when the tile is built, so a language change needs the
                 // tiles built again.
                 var url = resourceService.GetText(toolModel.UrlResourceId);
-                var toolViewItem = ToolViewItemFactory.Create(
+                return ToolViewItemFactory.Create(
                     resourceService.GetText(toolModel.ResourceId),
                     toolModel.MediaId,
                     () => { navigationService.SingleNavigation<DorrerioWebViewModel, WebViewParameter>(CreateParameter(url)); });
-                return toolViewItem;
             }
 
             var id = toolModel.Id;

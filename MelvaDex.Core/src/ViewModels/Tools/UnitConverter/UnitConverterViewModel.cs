@@ -366,7 +366,7 @@ namespace MelvaDex.Core.ViewModels.Tools.UnitConverter
             // Laid out in rows of three: 7 8 9, 4 5 6, 1 2 3, then C, 0 and the separator. The
             // last key's title must equal the separator that AppendInput compares against, which
             // is why both read CurrentCulture.
-            var operationCollection = new MvxObservableCollection<OperatorViewItem>
+            Operations = new MvxObservableCollection<OperatorViewItem>
             {
                 OperatorViewItemFactory.Create("7"),
                 OperatorViewItemFactory.Create("8"),
@@ -381,7 +381,6 @@ namespace MelvaDex.Core.ViewModels.Tools.UnitConverter
                 OperatorViewItemFactory.Create("0"),
                 OperatorViewItemFactory.Create(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator)
             };
-            Operations = operationCollection;
         }
 
         #endregion
