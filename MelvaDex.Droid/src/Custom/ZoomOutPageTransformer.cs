@@ -9,12 +9,12 @@ namespace MelvaDex.Droid.Custom
     public class ZoomOutPageTransformer : Java.Lang.Object, ViewPager.IPageTransformer
     {
         /// <summary>
-        /// A minalpha of 1 keeps every page fully opaque; the Max below never returns less than it.
+        /// A minAlpha of 1 keeps every page fully opaque; the Max below never returns less than it.
         /// </summary>
-        private readonly float minalpha = 1f;
+        private readonly float minAlpha = 1f;
         private float maxScale;
-        private readonly int paddingHorizontal;
         private readonly int paddingVertical;
+        private readonly int paddingHorizontal;
         
 
         /// <summary>
@@ -26,10 +26,10 @@ namespace MelvaDex.Droid.Custom
             viewPager.SetClipChildren(false);
             viewPager.SetClipToPadding(false);
             viewPager.OverScrollMode = OverScrollMode.Never;
-            paddingHorizontal = (int)ViewUtils.DpToPx(24);
-            paddingVertical = (int)ViewUtils.DpToPx(56);
+            paddingVertical = (int)ViewUtils.DpToPx(24);
+            paddingHorizontal = (int)ViewUtils.DpToPx(56);
             viewPager.PageMargin = 0;
-            viewPager.SetPadding(paddingVertical, paddingHorizontal, paddingVertical, paddingHorizontal);
+            viewPager.SetPadding(paddingHorizontal, paddingVertical, paddingHorizontal, paddingVertical);
         }
 
         public void TransformPage(View view, float position)
@@ -51,7 +51,7 @@ namespace MelvaDex.Droid.Custom
 
             if (position <= -1f || position >= 1f)
             {
-                view.Alpha = minalpha;
+                view.Alpha = minAlpha;
             }
             else if (position == 0f)
             {
@@ -63,7 +63,7 @@ namespace MelvaDex.Droid.Custom
             {
                 view.ScaleX = 1 + maxScale * (1f - positionAbsolute);
                 view.ScaleY = 1 + maxScale * (1f - positionAbsolute);
-                view.Alpha = Java.Lang.Math.Max(minalpha, 1f - positionAbsolute);
+                view.Alpha = Java.Lang.Math.Max(minAlpha, 1f - positionAbsolute);
             }
         }
     }

@@ -14,22 +14,21 @@ namespace MelvaDex.Droid.Services.ScaleImage
         /// </summary>
         public string ScaleImage(byte[] image, double newResolution)
         {
-            Bitmap bitmap;
             // Undecodable bytes yield null here, so the Height access below throws.
-            bitmap = BitmapFactory.DecodeByteArray(image, 0, image.Length);
+            Bitmap bitmap = BitmapFactory.DecodeByteArray(image, 0, image.Length);
 
             MemoryStream resultStream = new MemoryStream();
 
             // Square images take the else branch, with an offset of 0.
             if (bitmap.Height > bitmap.Width)
             {
-                var sk = (double)bitmap.Height / bitmap.Width;
+                var aspectRatio = (double)bitmap.Height / bitmap.Width;
                 int resolution = (int)newResolution;
-                int newResolution2 = (int)(resolution * sk);
-                Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, resolution, newResolution2, false);
-                int xOffset = (newResolution2 - resolution) / 2;
+                int scaledLength = (int)(resolution * aspectRatio);
+                Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, resolution, scaledLength, false);
+                int yOffset = (scaledLength - resolution) / 2;
                 Bitmap croppedBitmap =
-                    Bitmap.CreateBitmap(scaledBitmap, 0, xOffset, resolution, resolution);
+                    Bitmap.CreateBitmap(scaledBitmap, 0, yOffset, resolution, resolution);
 
                 croppedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, resultStream);
                 scaledBitmap.Recycle();
@@ -37,13 +36,13 @@ namespace MelvaDex.Droid.Services.ScaleImage
             }
             else
             {
-                var sk = (double)bitmap.Width / bitmap.Height;
+                var aspectRatio = (double)bitmap.Width / bitmap.Height;
                 int resolution = (int)newResolution;
-                int newResolution2 = (int)(sk * resolution);
-                Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, newResolution2, resolution, false);
-                int yOffset = (newResolution2 - resolution) / 2;
+                int scaledLength = (int)(aspectRatio * resolution);
+                Bitmap scaledBitmap = Bitmap.CreateScaledBitmap(bitmap, scaledLength, resolution, false);
+                int xOffset = (scaledLength - resolution) / 2;
                 Bitmap croppedBitmap =
-                    Bitmap.CreateBitmap(scaledBitmap, yOffset, 0, resolution, resolution);
+                    Bitmap.CreateBitmap(scaledBitmap, xOffset, 0, resolution, resolution);
 
                 croppedBitmap.Compress(Bitmap.CompressFormat.Jpeg, 100, resultStream);
                 scaledBitmap.Recycle();

@@ -17,7 +17,7 @@ namespace MelvaDex.Droid.Views.Cells
             // Label for the delete action comes from the item, so each row can carry its own text.
             var deleteTv = root.FindViewById<DorrerioTextView>(Resource.Id.deleteTv);
             var titleTv = root.FindViewById<TextView>(Resource.Id.titleTv);
-            var contentTv = root.FindViewById<TextView>(Resource.Id.subtitle);
+            var subtitleTv = root.FindViewById<TextView>(Resource.Id.subtitle);
 
             var set = this.CreateBindingSet<FavoriteCell, FavoriteViewItem>();
             set.Bind(deleteTv).For(v => v.Text)
@@ -25,7 +25,7 @@ namespace MelvaDex.Droid.Views.Cells
             set.Bind(titleTv).For(v => v.Text)
               .To((FavoriteViewItem vi) => vi.Title);
             // The content text shows the item's Subtitle.
-            set.Bind(contentTv).For(v => v.Text)
+            set.Bind(subtitleTv).For(v => v.Text)
               .To((FavoriteViewItem vi) => vi.Subtitle);
 
             set.Apply();

@@ -33,11 +33,11 @@ namespace MelvaDex.Droid.Views.Cells
 		{
 			// Sizes each key to a third of the list's width and a quarter of its height, giving a
 			// three-by-four keypad; a 900 by 1200 list makes 300 by 300 keys.
-			int viewItemWitdh = recyclerView.Width / 3;
+			int viewItemWidth = recyclerView.Width / 3;
 			// If the list has not been laid out yet, its size is zero and so are the keys.
 			int viewItemHeight = recyclerView.Height / 4;
 
-			root.LayoutParameters.Width = viewItemWitdh;
+			root.LayoutParameters.Width = viewItemWidth;
 			root.LayoutParameters.Height = viewItemHeight;
 
 			var mainText = root.FindViewById<TextView>(Resource.Id.unitcell_mainText);

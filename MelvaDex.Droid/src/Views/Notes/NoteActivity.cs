@@ -29,7 +29,7 @@ namespace MelvaDex.Droid.Views.Notes
 			Toolbar.SetNavigationIcon(Resource.Drawable.back);
 			// Must come after SetNavigationIcon, since the tint applies to the icon that is
 			// currently set.
-			Toolbar.NavigationIcon.SetTint((int)Color.ParseColor(Colors.C13));
+			Toolbar.NavigationIcon.SetTint(Color.ParseColor(Colors.C13));
 
 			noteEt = FindViewById<TextInputEditText>(Resource.Id.et_notes);
 			// The keyboard follows the editor's focus: it is shown when the editor gains focus and
@@ -64,7 +64,7 @@ namespace MelvaDex.Droid.Views.Notes
 
 		public override bool OnCreateOptionsMenu(IMenu menu)
 		{
-			this.AddMenuItem(menu, this, "", "checkmark", Color.ParseColor(Colors.C13), (int)ShowAsAction.IfRoom);
+			this.AddMenuItem(menu, this, "", "checkmark", Color.ParseColor(Colors.C13), 1);
 
 			return base.OnCreateOptionsMenu(menu);
 		}

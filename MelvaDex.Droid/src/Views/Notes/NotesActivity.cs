@@ -72,7 +72,7 @@ namespace MelvaDex.Droid.Views.Notes
 		public override bool OnCreateOptionsMenu(IMenu menu)
 		{
 			// Passing this activity as listener sends clicks to OnMenuItemClick.
-			this.AddMenuItem(menu, this, "", "Home", Color.ParseColor(Colors.C13), (int)ShowAsAction.IfRoom);
+			this.AddMenuItem(menu, this, "", "Home", Color.ParseColor(Colors.C13), 1);
 
 			return base.OnCreateOptionsMenu(menu);
 		}

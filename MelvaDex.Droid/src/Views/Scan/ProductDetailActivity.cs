@@ -164,9 +164,9 @@ namespace MelvaDex.Droid.Views.Scan
 
         private void StartFeedbackTranslateAnimation()
         {
-            var header = FindViewById<LinearLayout>(Resource.Id.layout_feedback);
+            var feedbackLayout = FindViewById<LinearLayout>(Resource.Id.layout_feedback);
 
-            header.Animate().TranslationY(-translateYPixel).SetDuration(scrollDuration);
+            feedbackLayout.Animate().TranslationY(-translateYPixel).SetDuration(scrollDuration);
         }
 
         public float ConvertDpToPixel(float dp)

@@ -21,13 +21,13 @@ namespace MelvaDex.Droid.Views.Scan.Tutorial
         {
             var view = base.OnCreateView(inflater, container, savedInstanceState);
             var titleTv = view.FindViewById<TextView>(Resource.Id.tv_title);
-            var subtitleTv = view.FindViewById<TextView>(Resource.Id.tv_description);
+            var descriptionTv = view.FindViewById<TextView>(Resource.Id.tv_description);
             var animationView = view.FindViewById<LottieAnimationView>(Resource.Id.animView);
             // The shared layout contains an animation view that this page always hides.
             animationView.Visibility = ViewStates.Gone;
             var set = this.CreateBindingSet<NoteTutorialFragment, NoteTutorialViewModel>();
             set.Bind(titleTv).To(vm => vm.Subtitle);
-            set.Bind(subtitleTv).To(vm => vm.Description);
+            set.Bind(descriptionTv).To(vm => vm.Description);
             set.Apply();
             return view;
         }
