@@ -56,7 +56,7 @@ namespace MelvaDex.Droid.Camera
 						{
 							// A missing AE state or converged exposure means ready. Otherwise
 							// metering must run first.
-							if (result.Get(CaptureResult.ControlAeState) is not Integer aeState || (int)aeState.IntValue() == (int)ControlAEState.Converged)
+							if (result.Get(CaptureResult.ControlAeState) is not Integer aeState || aeState.IntValue() == (int)ControlAEState.Converged)
 							{
                                 owner.mState = mStateCaptured;
                                 owner.CaptureStillPicture();
@@ -72,7 +72,7 @@ namespace MelvaDex.Droid.Camera
 					{
 						// Moves on once metering has started or flash is required. A missing AE
 						// state also moves on.
-						if (result.Get(CaptureResult.ControlAeState) is not Integer aeState || (int)aeState.IntValue() == (int)ControlAEState.Precapture ||
+						if (result.Get(CaptureResult.ControlAeState) is not Integer aeState || aeState.IntValue() == (int)ControlAEState.Precapture ||
 								aeState.IntValue() == (int)ControlAEState.FlashRequired)
 						{
                             owner.mState = mStateWaitingNonPrecapture;

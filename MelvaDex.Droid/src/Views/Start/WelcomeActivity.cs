@@ -18,7 +18,6 @@ namespace MelvaDex.Droid.Views.Start
             // The base call must run first: it sets the content view from LayoutId and the binding
             // context, otherwise the lookups below find nothing.
             base.OnCreate(bundle);
-            var logo = FindViewById<ImageView>(Resource.Id.logoImageView);
             var welcomeText = FindViewById<TextView>(Resource.Id.welcomeText);
             var startTourButton = FindViewById<Button>(Resource.Id.startTourButton);
 

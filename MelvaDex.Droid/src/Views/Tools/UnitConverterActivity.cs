@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using Android.App;
 using Android.Content.PM;
 using Android.OS;
@@ -57,7 +56,7 @@ namespace MelvaDex.Droid.Views.Tools
                 var dialogListBuilder = new DialogListBuilder<UnitConverterViewItem>
                 {
                     Title = ViewModel.CategoriesTitle,
-                    InitValue = (IList<UnitConverterViewItem>)ViewModel.Categories,
+                    InitValue = ViewModel.Categories,
                     SelectedAction = item => ViewModel.SetCategory(item),
                     NegativeButtonText = ViewModel.Cancel,
                     NegativeButtonAction = () => { }
@@ -69,7 +68,7 @@ namespace MelvaDex.Droid.Views.Tools
                 var dialogListBuilder = new DialogListBuilder<UnitConverterViewItem>
                 {
                     Title = ViewModel.SourceUnitTitle,
-                    InitValue = (IList<UnitConverterViewItem>)ViewModel.Units,
+                    InitValue = ViewModel.Units,
                     SelectedAction = item => ViewModel.SetSourceUnit(item),
                     NegativeButtonText = ViewModel.Cancel,
                     NegativeButtonAction = () => { }
@@ -81,7 +80,7 @@ namespace MelvaDex.Droid.Views.Tools
                 var dialogListBuilder = new DialogListBuilder<UnitConverterViewItem>
                 {
                     Title = ViewModel.TargetUnitTitle,
-                    InitValue = (IList<UnitConverterViewItem>)ViewModel.Units,
+                    InitValue = ViewModel.Units,
                     SelectedAction = item => ViewModel.SetTargetUnit(item),
                     NegativeButtonText = ViewModel.Cancel,
                     NegativeButtonAction = () => { }

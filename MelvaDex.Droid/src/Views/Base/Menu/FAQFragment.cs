@@ -4,7 +4,6 @@ using Android.Views;
 using Android.Webkit;
 using Android.Widget;
 using MelvaDex.Core.ViewModels;
-using MelvaDex.Core.ViewModels.Base;
 using MelvaDex.Core.ViewModels.Menu;
 using MelvaDex.Droid.Custom;
 using MvvmCross.Platforms.Android.Presenters.Attributes;
@@ -39,9 +38,7 @@ namespace MelvaDex.Droid.Views.Base.Menu
 			// Wide viewport with overview mode makes the page fit the screen width when it loads.
 			WebView.Settings.LoadWithOverviewMode = true;
 			WebView.Settings.UseWideViewPort = true;
-			// Requires the FAQ view model to derive from DorrerioBaseWebViewModel, or this cast
-			// throws.
-			WebView.LoadUrl(((DorrerioBaseWebViewModel)ViewModel).Url);
+			WebView.LoadUrl(ViewModel.Url);
 
 			return view;
 		}
