@@ -115,7 +115,7 @@ namespace MelvaDex.Droid {
                 // FinishAffinity closes the current activity and those below it in the task that
                 // share its affinity.
                 case Core.PresentationHint.IntroFinishedHint _:
-                    ((Activity)CurrentActivity).FinishAffinity();
+                    CurrentActivity.FinishAffinity();
                     break;
                 case Core.PresentationHint.NavigateToHomeHint _:
                     NavigateAndClearTo(typeof(MainActivity));
